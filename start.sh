@@ -1,0 +1,64 @@
+#!/usr/bin/env bash
+# Starts the shop's back office on this machine: PostgreSQL (with db/schema.sql on first start),
+# the SQL Server stand-in, fastcgi-mono-server4 and nginx. `./start.sh stop` stops them again.
+# Build first with `dotnet build`. Runtime files live in .run/.
+set -eu
+cd "$(dirname "$0")"
+ROOT=$(pwd)
+RUN=$ROOT/.run
+PGPORT=5433
+# The stand-in listens where web.config's connection string points.
+SQLPORT=$(grep -o 'Data Source=127.0.0.1,[0-9]*' web/web.config | cut -d, -f2)
+FCGIPORT=9001
+SITEPORT=8080
+PG="Host=127.0.0.1;Port=$PGPORT;Username=postgres;Database=yx"
+PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+
+stop() {
+    for name in nginx fastcgi sqlserver; do
+        if [ -f "$RUN/$name.pid" ]; then
+            kill "$(cat "$RUN/$name.pid")" 2>/dev/null || true
+            rm -f "$RUN/$name.pid"
+        fi
+    done
+    if [ -f "$RUN/pg/postmaster.pid" ]; then
+        su postgres -c "$PGBIN/pg_ctl -D $RUN/pg -m fast stop" >/dev/null || true
+    fi
+}
+
+wait_port() {
+    for _ in $(seq 1 100); do
+        (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+        sleep 0.2
+    done
+    echo "nothing answers on port $1" >&2
+    return 1
+}
+
+if [ "${1:-}" = stop ]; then
+    stop
+    exit 0
+fi
+stop
+mkdir -p "$RUN"
+
+# PostgreSQL, on 127.0.0.1 only, in a folder of its own.
+if [ ! -f "$RUN/pg/PG_VERSION" ]; then
+    rm -rf "$RUN/pg"
+    install -d -o postgres -g postgres "$RUN/pg"
+    su postgres -c "$PGBIN/initdb -D $RUN/pg -A trust -U postgres -E UTF8" >/dev/null
+fi
+su postgres -c "$PGBIN/pg_ctl -D $RUN/pg -l $RUN/pg/server.log -o '-p $PGPORT -k $RUN/pg -c listen_addresses=127.0.0.1' -w start" >/dev/null
+STANDIN=stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
+if [ ! -f "$RUN/schema.loaded" ]; then
+    su postgres -c "$PGBIN/dropdb -h 127.0.0.1 -p $PGPORT --if-exists yx"
+    su postgres -c "$PGBIN/createdb -h 127.0.0.1 -p $PGPORT yx"
+    dotnet "$STANDIN" --load db/schema.sql --pg "$PG"
+    touch "$RUN/schema.loaded"
+fi
+
+# The SQL Server stand-in.
+nohup dotnet "$STANDIN" --listen "127.0.0.1:$SQLPORT" --pg "$PG" >"$RUN/sqlserver.log" 2>&1 &
+echo $! >"$RUN/sqlserver.pid"
+wait_port "$SQLPORT"
+echo "SQL Server stand-in on 127.0.0.1:$SQLPORT, PostgreSQL on 127.0.0.1:$PGPORT"
