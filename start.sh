@@ -6,12 +6,8 @@ set -eu
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 RUN=$ROOT/.run
-PGPORT=5433
-# The stand-in listens where web.config's connection string points.
+. ./settings.sh
 SQLPORT=$(grep -o 'Data Source=127.0.0.1,[0-9]*' web/web.config | cut -d, -f2)
-FCGIPORT=9001
-SITEPORT=8080
-PG="Host=127.0.0.1;Port=$PGPORT;Username=postgres;Database=yx"
 PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
 
 stop() {
@@ -61,4 +57,38 @@ fi
 nohup dotnet "$STANDIN" --listen "127.0.0.1:$SQLPORT" --pg "$PG" >"$RUN/sqlserver.log" 2>&1 &
 echo $! >"$RUN/sqlserver.pid"
 wait_port "$SQLPORT"
-echo "SQL Server stand-in on 127.0.0.1:$SQLPORT, PostgreSQL on 127.0.0.1:$PGPORT"
+
+# The pages, on Mono behind nginx.
+MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$ROOT/web" --socket=tcp:127.0.0.1:$FCGIPORT >"$RUN/fastcgi.log" 2>&1 &
+echo $! >"$RUN/fastcgi.pid"
+mkdir -p "$RUN/nginx"
+cat >"$RUN/nginx.conf" <<CONF
+user root;
+worker_processes 1;
+daemon off;
+pid $RUN/nginx/nginx.pid;
+error_log $RUN/nginx/error.log;
+events { worker_connections 256; }
+http {
+    access_log off;
+    client_max_body_size 20m;
+    client_body_temp_path $RUN/nginx/body;
+    fastcgi_temp_path $RUN/nginx/fastcgi;
+    fastcgi_read_timeout 600s;
+    server {
+        listen 127.0.0.1:$SITEPORT;
+        root $ROOT/web;
+        location / {
+            fastcgi_pass 127.0.0.1:$FCGIPORT;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param PATH_INFO "";
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+        }
+    }
+}
+CONF
+nohup nginx -c "$RUN/nginx.conf" >"$RUN/nginx/out.log" 2>&1 &
+echo $! >"$RUN/nginx.pid"
+wait_port "$FCGIPORT"
+wait_port "$SITEPORT"
+echo "Admin: http://127.0.0.1:$SITEPORT/admin/index.aspx"

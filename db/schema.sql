@@ -210,3 +210,6 @@ create table YX_ProSkin (
     YX_SkinContent text,
     [default] int not null default 0
 );
+
+-- The first admin: admin / admin888 (the password is stored as its MD5).
+insert into YX_Manage (YX_AdminUser, YX_AdminPwd) values ('admin', '7FEF6171469E80D32C0559F88B377245');

@@ -1,0 +1,90 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Npgsql;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A browser on the running site: it keeps cookies and posts back the page's form.</summary>
+public class Browser
+{
+    static readonly string Site = Environment.GetEnvironmentVariable("YX_SITE") ?? throw new InvalidOperationException("YX_SITE is not set: run the tests with test.sh");
+    readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+
+    public string Html { get; private set; }
+    public Uri Url { get; private set; }
+
+    public static async Task<Browser> Admin()
+    {
+        var b = new Browser();
+        await b.Login("admin", "admin888");
+        return b;
+    }
+
+    public async Task Login(string name, string password)
+    {
+        await Get("/admin/index.aspx");
+        await Post(new() { ["TextBox1"] = name, ["TextBox2"] = password }, "Button1");
+    }
+
+    public async Task<string> Get(string path) => await Take(await http.GetAsync(new Uri(new Uri(Site), path)));
+
+    /// <summary>Posts the page's form with its own fields, the given values and the clicked button.</summary>
+    public async Task<string> Post(Dictionary<string, string> values, string button)
+    {
+        var fields = new List<KeyValuePair<string, string>>();
+        foreach (Match m in Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+        {
+            string type = Attr(m.Value, "type") ?? "text", name = Attr(m.Value, "name");
+            if (name == null || type is "submit" or "button" or "image") continue;
+            if (type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
+            fields.Add(new(name, Attr(m.Value, "value") ?? (type == "checkbox" ? "on" : "")));
+        }
+        foreach (Match m in Regex.Matches(Html, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+            fields.Add(new(Attr(m.Groups[1].Value, "name"), WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'))));
+        foreach (Match m in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+        {
+            var options = Regex.Matches(m.Groups[2].Value, @"<option\b[^>]*>").Select(o => o.Value).ToList();
+            var chosen = options.FirstOrDefault(o => o.Contains("selected")) ?? options.FirstOrDefault();
+            if (chosen != null) fields.Add(new(Attr(m.Groups[1].Value, "name"), Attr(chosen, "value")));
+        }
+        fields.RemoveAll(f => values.ContainsKey(f.Key));
+        fields.AddRange(values.Select(v => new KeyValuePair<string, string>(v.Key, v.Value)));
+        if (button != null) fields.Add(new(button, "x"));
+        var action = WebUtility.HtmlDecode(Attr(Regex.Match(Html, @"<form\b[^>]*>").Value, "action"));
+        return await Take(await http.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(fields)));
+    }
+
+    async Task<string> Take(HttpResponseMessage response)
+    {
+        Url = response.RequestMessage.RequestUri;
+        Html = await response.Content.ReadAsStringAsync();
+        return Html;
+    }
+
+    static string Attr(string tag, string name)
+    {
+        var m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value) : null;
+    }
+}
+
+/// <summary>The site's database, read and prepared straight in PostgreSQL.</summary>
+public static class Db
+{
+    static readonly string Connection = Environment.GetEnvironmentVariable("YX_PG") ?? throw new InvalidOperationException("YX_PG is not set: run the tests with test.sh");
+
+    public static object Scalar(string sql, params object[] args)
+    {
+        using var con = new NpgsqlConnection(Connection);
+        con.Open();
+        using var cmd = new NpgsqlCommand(sql, con);
+        foreach (var a in args) cmd.Parameters.Add(new NpgsqlParameter { Value = a });
+        var v = cmd.ExecuteScalar();
+        return v == DBNull.Value ? null : v;
+    }
+
+    public static int Id(string sql, params object[] args) => Convert.ToInt32(Scalar(sql, args));
+
+    public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+}
