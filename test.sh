@@ -9,7 +9,7 @@ if ! (exec 3<>"/dev/tcp/127.0.0.1/$SITEPORT") 2>/dev/null; then
     ./start.sh
     started=1
 fi
-export YX_SITE="http://127.0.0.1:$SITEPORT" YX_PG="$PG"
+export YX_SITE="http://127.0.0.1:$SITEPORT" YX_PG="$PG" YX_WEB="$(pwd)/web"
 status=0
 dotnet test tests/YX.Tests.csproj "$@" || status=$?
 if [ $started = 1 ]; then ./start.sh stop; fi

@@ -213,3 +213,12 @@ create table YX_ProSkin (
 
 -- The first admin: admin / admin888 (the password is stored as its MD5).
 insert into YX_Manage (YX_AdminUser, YX_AdminPwd) values ('admin', '7FEF6171469E80D32C0559F88B377245');
+
+-- The page types that page models are made for.
+insert into YX_PageType (Page_Type, Page_TypeValue) values ('首页', 'Index');
+insert into YX_PageType (Page_Type, Page_TypeValue) values ('商品列表页', 'ProductList');
+insert into YX_PageType (Page_Type, Page_TypeValue) values ('商品详细页', 'ShowProduct');
+insert into YX_PageType (Page_Type, Page_TypeValue) values ('资讯详细页', 'ShowNews');
+
+-- The template set in use on a new install.
+insert into YX_Template (YX_Template_Name, YX_Template_Dir, YX_Template_Desc, YX_Template_SelectedFlag) values ('默认模板', 'skin', '默认模板方案', 1);

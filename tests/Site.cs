@@ -69,6 +69,12 @@ public class Browser
     }
 }
 
+/// <summary>The site's files.</summary>
+public static class Web
+{
+    public static readonly string Root = Environment.GetEnvironmentVariable("YX_WEB") ?? throw new InvalidOperationException("YX_WEB is not set: run the tests with test.sh");
+}
+
 /// <summary>The site's database, read and prepared straight in PostgreSQL.</summary>
 public static class Db
 {
@@ -85,6 +91,13 @@ public static class Db
     }
 
     public static int Id(string sql, params object[] args) => Convert.ToInt32(Scalar(sql, args));
+
+    /// <summary>A new template set, made the only one in use (as YX_Tempalte.aspx does).</summary>
+    public static int CurrentSet(string dir = "skin")
+    {
+        Scalar("update yx_template set yx_template_selectedflag=0");
+        return Id("insert into yx_template (yx_template_name, yx_template_dir, yx_template_selectedflag) values ($1, $2, 1) returning yx_id", Unique("set"), dir);
+    }
 
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 }

@@ -22,20 +22,20 @@
                 style="vertical-align: middle ; text-align: center; font-size:12px; " 
                 Width="100%" onitemdatabound="dg1_ItemDataBound">
             <Columns>
-                <asp:BoundColumn DataField="YX_CMS_ID" HeaderText="ID"></asp:BoundColumn>
+                <asp:BoundColumn DataField="YX_ID" HeaderText="ID"></asp:BoundColumn>
                 <asp:BoundColumn DataField="YX_CMS_Name" HeaderText="模板标识名称"></asp:BoundColumn>
                 <asp:BoundColumn DataField="YX_CMS_Type" HeaderText="模板类型"></asp:BoundColumn>
                 <asp:TemplateColumn HeaderText="操作">
                     <ItemTemplate>
-                        <a href="YX_Admin_CMS.aspx?YX_EF=Modify&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_CMS_ID")%>">
+                        <a href="YX_Admin_CMS.aspx?YX_EF=Modify&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_ID")%>">
                             修改</a>
-                        <a href="YX_AdminCMS.aspx?YX_EF=Preview&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_CMS_ID")%>">
+                        <a href="YX_AdminCMS.aspx?YX_EF=Preview&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_ID")%>">
                             预览</a>
-                        <a href="YX_Admin_CMS.aspx?YX_EF=Del&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_CMS_ID")%>">
+                        <a href="YX_Admin_CMS.aspx?YX_EF=Del&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_ID")%>">
                             删除</a>
-                        <a href="../../YX_CMS/YX_CMS_JavaScript.aspx?YX_EF=YS&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_CMS_ID")%>">
+                        <a href="../../YX_CMS/YX_CMS_JavaScript.aspx?YX_EF=YS&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_ID")%>">
                             JavaScript代码</a>
-                        <a href="../../YX_CMS/YX_CMSLable.aspx?YX_EF=YS&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_CMS_ID")%>">
+                        <a href="../../YX_CMS/YX_CMSLable.aspx?YX_EF=YS&amp;YX_MoldID=<%# DataBinder.Eval(Container,"DataItem.YX_ID")%>">
                             替换标签</a>
                     </ItemTemplate>
                 </asp:TemplateColumn>

@@ -112,7 +112,7 @@ public partial class Admin_YX_SitModel_YX_Admin_SitCMS : System.Web.UI.Page
         try 
         {
             Exsql.Open();
-            string exstr = "insert into YX_CMS (YX_CMS_Name,YX_CMS_Code,YX_CMS＿SM,YX_CMS_Type,YX_TemplateType,ChannelType) values (@YX_CMS_Name,@YX_CMS_Code,@YX_CMS＿SM,@YX_CMS_Type,@YX_TemplateType,@ChannelType)";
+            string exstr = "insert into YX_CMS (YX_CMS_Name,YX_CMS_Code,YX_CMS_SM,YX_CMS_Type,YX_TemplateType,ChannelType) values (@YX_CMS_Name,@YX_CMS_Code,@YX_CMS_SM,@YX_CMS_Type,@YX_TemplateType,@ChannelType)";
 
             SqlCommand sqlcom = new SqlCommand(exstr, Exsql.con);
 
@@ -122,8 +122,8 @@ public partial class Admin_YX_SitModel_YX_Admin_SitCMS : System.Web.UI.Page
             sqlcom.Parameters.Add(new SqlParameter("@YX_CMS_Code", SqlDbType.Text));
             sqlcom.Parameters["@YX_CMS_Code"].Value = TextBox4.Text;
 
-            sqlcom.Parameters.Add(new SqlParameter("YX_CMS＿SM", SqlDbType.VarChar, 5000));
-            sqlcom.Parameters["YX_CMS＿SM"].Value = TextBox5.Text;
+            sqlcom.Parameters.Add(new SqlParameter("@YX_CMS_SM", SqlDbType.VarChar, 5000));
+            sqlcom.Parameters["@YX_CMS_SM"].Value = TextBox5.Text;
 
             sqlcom.Parameters.Add(new SqlParameter("@YX_CMS_Type", SqlDbType.VarChar, 50));
             sqlcom.Parameters["@YX_CMS_Type"].Value = "2";
