@@ -222,3 +222,10 @@ insert into YX_PageType (Page_Type, Page_TypeValue) values ('资讯详细页', '
 
 -- The template set in use on a new install.
 insert into YX_Template (YX_Template_Name, YX_Template_Dir, YX_Template_Desc, YX_Template_SelectedFlag) values ('默认模板', 'skin', '默认模板方案', 1);
+
+-- The site's settings: YX_Ratio is the per cent taken off a recharge.
+insert into YX_WebInfo (YX_Ratio) values (0);
+
+-- Online payment accounts; recharges pay through row 2 (merchant id in YX_HankXX, key in YX_HankUser).
+insert into YX_Onlinepayment (YX_HankUser, YX_HankXX) values ('', '');
+insert into YX_Onlinepayment (YX_HankUser, YX_HankXX) values ('', '');

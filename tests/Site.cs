@@ -30,7 +30,7 @@ public class Browser
     public async Task<string> Get(string path) => await Take(await http.GetAsync(new Uri(new Uri(Site), path)));
 
     /// <summary>Posts the page's form with its own fields, the given values and the clicked button.</summary>
-    public async Task<string> Post(Dictionary<string, string> values, string button)
+    public async Task<string> Post(Dictionary<string, string> values, string button, string action = null)
     {
         var fields = new List<KeyValuePair<string, string>>();
         foreach (Match m in Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
@@ -51,7 +51,7 @@ public class Browser
         fields.RemoveAll(f => values.ContainsKey(f.Key));
         fields.AddRange(values.Select(v => new KeyValuePair<string, string>(v.Key, v.Value)));
         if (button != null) fields.Add(new(button, "x"));
-        var action = WebUtility.HtmlDecode(Attr(Regex.Match(Html, @"<form\b[^>]*>").Value, "action"));
+        action ??= Attr(Regex.Match(Html, @"<form\b[^>]*>").Value, "action");
         return await Take(await http.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(fields)));
     }
 

@@ -113,11 +113,12 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
                     try
                     {
                         Exc_sql.Open();
-                        sql = "select yx_proid from YX_OrderForm where yx_id=" + orderid + "";
+                        sql = "select yx_proid,yx_sumcount from YX_OrderForm where yx_id=" + orderid + "";
                         SqlDataReader dr = Exc_sql.Re_dr(sql);
                         if (dr.Read())
                         {
                             proid =Convert.ToInt32( dr["yx_proid"].ToString());
+                            num = Convert.ToInt32(dr["yx_sumcount"].ToString());
                         }
                         dr.Close();
 
@@ -454,11 +455,12 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
             for (i = 0; i < strarr.Length; i++)
             {
                 int id = Convert.ToInt32(strarr[i]);
-                sql = "select yx_proid,yx_orderstart from YX_OrderForm where yx_id=" + id + "";
+                sql = "select yx_proid,yx_orderstart,yx_sumcount from YX_OrderForm where yx_id=" + id + "";
                 SqlDataReader dr = Exc_sql.Re_dr(sql);
                 if (dr.Read())
                 {
                     proid = Convert.ToInt32(dr["yx_proid"].ToString());  
+                    num = Convert.ToInt32(dr["yx_sumcount"].ToString());
                     orderidstart = Convert.ToInt32(dr["yx_orderstart"].ToString());
                 }
                 dr.Close();
