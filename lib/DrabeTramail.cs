@@ -1,4 +1,6 @@
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
 using System.Web;
@@ -22,10 +24,14 @@ namespace DrabeTraEmail
             message.Body = body + "<br>" + content;
             message.BodyEncoding = Encoding.UTF8;
             message.IsBodyHtml = true;
+            // Mono's SmtpClient leaves the delivery method of web.config aside, so it is set here.
+            SmtpSection settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
             SmtpClient client = new SmtpClient();
-            if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(client.PickupDirectoryLocation))
+            client.DeliveryMethod = settings.DeliveryMethod;
+            if (settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
             {
-                client.PickupDirectoryLocation = HttpContext.Current.Server.MapPath("~/" + client.PickupDirectoryLocation);
+                string folder = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                client.PickupDirectoryLocation = Path.IsPathRooted(folder) ? folder : HttpContext.Current.Server.MapPath("~/" + folder);
                 Directory.CreateDirectory(client.PickupDirectoryLocation);
             }
             client.Send(message);

@@ -25,6 +25,7 @@ using ChangeHope;
         {
             string Falgs = Request["Falg"];
             id = Convert.ToInt32(Request["YX_Id"]);
+            yxadmin = ProductCMS.Decrypt(Request.Cookies["adminlogin"]["yx_admin"]);
             Panel1.Visible = true;
             Panel2.Visible = false;
             Panel4.Visible = false;
