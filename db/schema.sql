@@ -95,10 +95,37 @@ create table YX_Product (
     YX_ID int identity(1,1) primary key,
     YX_ProductName varchar(100),
     YX_Class int not null default 0,
-    YX_UserID int,
+    YX_UserID int not null default 0,
+    YX_ProPrice float not null default 0,
     YX_KcNum int not null default 0,
     YX_XsNum int not null default 0,
     YX_ViewNum int not null default 0,
+    YX_Progmfs int not null default 0,
+    YX_Projjpd float not null default 0,
+    YX_Comity varchar(50),
+    YX_Num int not null default 0,
+    YX_Sj int not null default 0,
+    YX_Proyxq int not null default 7,
+    YX_Proyfdyf int not null default 0,
+    YX_Propy float not null default 0,
+    YX_Prokd float not null default 0,
+    YX_Prosf int not null default 0,
+    YX_Procs int not null default 0,
+    YX_Proyb int not null default 0,
+    YX_Probx int not null default 0,
+    YX_Prohp int not null default 0,
+    YX_Projyfs int not null default 0,
+    YX_BMa varchar(50),
+    YX_ProDw varchar(20),
+    YX_ProWeight float not null default 0,
+    YX_ProCon varchar(500),
+    YX_ProXXCon text,
+    YX_ProDZ varchar(200),
+    YX_Bpic varchar(200),
+    YX_Spic varchar(200),
+    YX_PinPai int not null default 0,
+    YX_Prosxid varchar(200),
+    YX_ProSkin int not null default 0,
     YX_SStart int not null default 0,
     YX_OpenStart int not null default 0,
     YX_AddTime datetime default getdate()
@@ -117,7 +144,7 @@ create table YX_OrderForm (
     YX_OrderStart int not null default 1,
     YX_GuaStart int not null default 0,
     YX_ZfType int not null default 0,
-    YX_OrderDis varchar(500)
+    YX_OrderDis int not null default 1
 );
 
 create table YX_Store (
@@ -229,3 +256,8 @@ insert into YX_WebInfo (YX_Ratio) values (0);
 -- Online payment accounts; recharges pay through row 2 (merchant id in YX_HankXX, key in YX_HankUser).
 insert into YX_Onlinepayment (YX_HankUser, YX_HankXX) values ('', '');
 insert into YX_Onlinepayment (YX_HankUser, YX_HankXX) values ('', '');
+
+-- Tier 0, the default shop tier, which every shop and seller without a paid tier has.
+SET IDENTITY_INSERT YX_Store ON;
+insert into YX_Store (YX_ID, YX_Name, YX_Money, YX_Ordinal, YX_Num) values (0, '普通店铺', 0, 0, 0);
+SET IDENTITY_INSERT YX_Store OFF;

@@ -9,3 +9,8 @@ namespace DrabeTra
 
     public class SolsaLio_DB : ChangeHope.ChangHope_DB { }
 }
+
+namespace CHP.Pages
+{
+    public class ArticleCMS : ChangeHope.ChangeHope_CMS { }
+}

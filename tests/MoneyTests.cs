@@ -99,7 +99,7 @@ public class MoneyTests
         Db.Id("insert into yx_shop (yx_shopuserid, yx_shopuser, yx_shopname, yx_shopdj, yx_shopdjstart, yx_daytime, yx_shopms, yx_endtime) values ($1, 'owner', $2, $3, $4, $5, $6, $7) returning yx_shopid",
             owner, Db.Unique("shop"), tier, djstart, days, ms, end ?? DateTime.Now.AddDays(30));
 
-    static void NoTiersOrShops() => Db.Scalar("delete from yx_shop; delete from yx_store");
+    static void NoTiersOrShops() => Db.Scalar("delete from yx_shop; delete from yx_store where yx_id<>0");
 
     [Fact]
     public async Task TiersAreListedAddedAndAPriorityIsUsedOnce()

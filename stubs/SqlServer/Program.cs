@@ -35,7 +35,7 @@ static class Program
             using var db = new NpgsqlConnection(pg);
             db.Open();
             foreach (var st in Translator.Translate(File.ReadAllText(load)))
-                new NpgsqlCommand(st.Sql, db).ExecuteNonQuery();
+                if (st.Sql != null) new NpgsqlCommand(st.Sql, db).ExecuteNonQuery();
             return 0;
         }
         int colon = listen.LastIndexOf(':');

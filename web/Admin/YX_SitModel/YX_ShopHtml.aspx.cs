@@ -711,7 +711,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
     }
 public string defaultskin()
 {
-     Object getdefault = exsql.YX_GetObj("select yx_skincontent from yx_proskin where default=1");
+     Object getdefault = exsql.YX_GetObj("select yx_skincontent from yx_proskin where [default]=1");
     String proskin = "";
     if (getdefault != null)
     {
