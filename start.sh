@@ -58,8 +58,18 @@ nohup dotnet "$STANDIN" --listen "127.0.0.1:$SQLPORT" --pg "$PG" >"$RUN/sqlserve
 echo $! >"$RUN/sqlserver.pid"
 wait_port "$SQLPORT"
 
-# The pages, on Mono behind nginx.
-MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$ROOT/web" --socket=tcp:127.0.0.1:$FCGIPORT >"$RUN/fastcgi.log" 2>&1 &
+# The pages, on Mono behind nginx. Mono's OleDb classes (DAOTempalte) throw from their finalizers;
+# the server runs under a config of its own with the legacy policy, so that such an exception
+# does not end the process.
+cp --remove-destination /usr/lib/mono/4.5/fastcgi-mono-server4.exe "$RUN/fastcgi-mono-server4.exe"
+cat >"$RUN/fastcgi-mono-server4.exe.config" <<CONF
+<?xml version="1.0" encoding="utf-8"?>
+<configuration>
+    <dllmap dll="fpm_helper" target="libfpm_helper.so"/>
+    <runtime><legacyUnhandledExceptionPolicy enabled="1"/></runtime>
+</configuration>
+CONF
+MONO_IOMAP=all nohup mono "$RUN/fastcgi-mono-server4.exe" --applications=/:"$ROOT/web" --socket=tcp:127.0.0.1:$FCGIPORT >"$RUN/fastcgi.log" 2>&1 &
 echo $! >"$RUN/fastcgi.pid"
 mkdir -p "$RUN/nginx"
 cat >"$RUN/nginx.conf" <<CONF
