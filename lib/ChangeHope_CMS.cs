@@ -42,15 +42,7 @@ namespace ChangeHope
         {
             SqlCommand cmd = new SqlCommand("select YX_CMSContent from YX_CMSModel where YX_CMSType=@YX_CMSType and YX_TemplateType=" + templateId, Exsql.con);
             cmd.Parameters.AddWithValue("@YX_CMSType", pageType);
-            try
-            {
-                Exsql.Open();
-                return Convert.ToString(cmd.ExecuteScalar());
-            }
-            finally
-            {
-                Exsql.Close();
-            }
+            return Convert.ToString(Exsql.YX_GetObj(cmd));
         }
 
         /// <summary>
@@ -113,16 +105,7 @@ namespace ChangeHope
         {
             SqlCommand cmd = new SqlCommand("select YX_UserQQ from YX_UserInfo where YX_User=@YX_User", Exsql.con);
             cmd.Parameters.AddWithValue("@YX_User", user);
-            string qq;
-            try
-            {
-                Exsql.Open();
-                qq = Convert.ToString(cmd.ExecuteScalar());
-            }
-            finally
-            {
-                Exsql.Close();
-            }
+            string qq = Convert.ToString(Exsql.YX_GetObj(cmd));
             return qq == "" ? "" : "<a target='_blank' href='tencent://message/?uin=" + HttpUtility.UrlEncode(qq) + "'>QQ:" + HttpUtility.HtmlEncode(qq) + "</a>";
         }
 

@@ -45,12 +45,12 @@ namespace ChangeHope
 
         public void YX_ExecSql(string sql)
         {
-            Run(sql, false);
+            Run(new SqlCommand(sql, con), false);
         }
 
         public void Executesql(string sql)
         {
-            Run(sql, false);
+            Run(new SqlCommand(sql, con), false);
         }
 
         /// <summary>
@@ -58,7 +58,15 @@ namespace ChangeHope
         /// </summary>
         public object YX_GetObj(string sql)
         {
-            return Run(sql, true);
+            return Run(new SqlCommand(sql, con), true);
+        }
+
+        /// <summary>
+        /// The same for a command on con, such as one with parameters.
+        /// </summary>
+        public object YX_GetObj(SqlCommand cmd)
+        {
+            return Run(cmd, true);
         }
 
         /// <summary>
@@ -70,13 +78,12 @@ namespace ChangeHope
             return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
         }
 
-        private object Run(string sql, bool scalar)
+        private object Run(SqlCommand cmd, bool scalar)
         {
             bool opened = con.State == ConnectionState.Closed;
             Open();
             try
             {
-                SqlCommand cmd = new SqlCommand(sql, con);
                 return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
             }
             finally

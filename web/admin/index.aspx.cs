@@ -27,16 +27,7 @@ public partial class admin_index : System.Web.UI.Page
         cmd.Parameters.Add(new SqlParameter("@YX_AdminPwd", SqlDbType.VarChar, 50));
         cmd.Parameters[0].Value = name;
         cmd.Parameters[1].Value = FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox2.Text, "MD5");
-        int found;
-        try
-        {
-            Exsql.Open();
-            found = Convert.ToInt32(cmd.ExecuteScalar());
-        }
-        finally
-        {
-            Exsql.Close();
-        }
+        int found = Convert.ToInt32(Exsql.YX_GetObj(cmd));
         if (found == 0)
         {
             ChangeHope_fc.Show_Msg("用户名或密码错误！");
