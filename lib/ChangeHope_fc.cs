@@ -51,9 +51,13 @@ namespace ChangeHope
 
         private static readonly Regex Injection = new Regex(@"'|;|--|/\*|\b(exec|execute|insert|select|delete|update|drop|truncate|declare|union|alter|create)\b|xp_", RegexOptions.IgnoreCase);
 
+        /// <summary>
+        /// The message's own escapes, such as \n, reach the script as written; quotes and real
+        /// line breaks are escaped.
+        /// </summary>
         private static string Js(string s)
         {
-            return (s ?? "").Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace("\n", "\\n");
+            return (s ?? "").Replace("'", "\\'").Replace("\r", "").Replace("\n", "\\n");
         }
     }
 }

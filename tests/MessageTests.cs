@@ -1,5 +1,6 @@
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Mail to subscribers (YX_SendMail.aspx) and messages between admins (YX_Leavemessage.aspx).</summary>
@@ -42,6 +43,23 @@ public class MessageTests
         }
     }
 
+    [Fact]
+    public async Task SendingStopsAtItsErrorMessage()
+    {
+        Db.Scalar("delete from yx_mailsubscribe");
+        int bad = Db.Id("insert into yx_mailsubscribe (yx_mail) values ('not-an-address') returning yx_id");
+        var b = await Browser.Admin();
+        await b.Get(Dir + "YX_SendMail.aspx");
+        var form = new Dictionary<string, string> { ["TextBox1"] = "shop@example.com", ["TextBox3"] = "Shop", ["TextBox4"] = "News", ["TextBox5"] = "Hello" };
+        await b.Post(form, "Button2");
+        Assert.Equal(System.Net.HttpStatusCode.OK, b.Status);
+        Assert.Contains("请选择订阅邮箱", b.Html);
+        form["yx_id"] = bad.ToString();
+        await b.Post(form, "Button2");
+        Assert.Contains("发送失败", b.Html);
+        Assert.DoesNotContain("发送成功", b.Html);
+    }
+
     /// <summary>The mail's body, decoded from base64 where it is sent so.</summary>
     static string Body(string mail)
     {
@@ -55,6 +73,25 @@ public class MessageTests
         string md5 = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("pw")));
         Db.Scalar("insert into yx_manage (yx_adminuser, yx_adminpwd) values ($1, $2)", name, md5);
         return name;
+    }
+
+    [Fact]
+    public async Task MessageListPagesKeepTheList()
+    {
+        string[] senders = Enumerable.Range(0, 21).Select(_ => Admin()).ToArray();
+        foreach (string sender in senders) Db.Scalar("insert into yx_leavems (yx_senduser, yx_reluser, yx_start) values ($1, 'admin', 1)", sender);
+        try
+        {
+            var b = await Browser.Admin();
+            await b.Get(Dir + "YX_Leavemessage.aspx?Falg=views");
+            string next = Regex.Match(b.Html, @"href=""([^""]*)""[^>]*>下一页").Groups[1].Value;
+            Assert.Contains("当前页：第2/", await b.Get(System.Net.WebUtility.HtmlDecode(next)));
+        }
+        finally
+        {
+            Db.Scalar("delete from yx_leavems where yx_senduser = any($1)", (object)senders);
+            Db.Scalar("delete from yx_manage where yx_adminuser = any($1)", (object)senders);
+        }
     }
 
     static string Text(string file) => File.ReadAllText(Path.Combine(Web.Root, "ServerTXT", file));

@@ -139,7 +139,7 @@ public class MoneyTests
         int used = Tier("used", 1, 1), free = Tier("free", 1, 2), other = Tier("other", 1, 3);
         Shop(User(), used, 0, 10);
         var b = await Browser.Admin();
-        Assert.Contains("还存在该等级的会员", await b.Get(Dir + "YX_RankStore.aspx?falg=del&YX_MID=" + used));
+        Assert.Contains("还存在该等级的会员\\n请先删除", await b.Get(Dir + "YX_RankStore.aspx?falg=del&YX_MID=" + used));
         await b.Get(Dir + "YX_RankStore.aspx?falg=del&YX_MID=" + free);
         Assert.Equal(1L, Db.Scalar("select count(*) from yx_store where yx_id in ($1, $2)", used, free));
         await b.Get(Dir + "YX_RankStore.aspx?falg=mager");
@@ -194,6 +194,36 @@ public class MoneyTests
         int reset = Shop(f, tier, 0, 7, 1, DateTime.Now.AddDays(-1));
         await b.Post(new() { ["YX_CH"] = reset.ToString(), ["DropD_type"] = "2" }, "But_check");
         Assert.Equal(0, Db.Scalar("select yx_shopdj + yx_daytime + yx_shopms from yx_shop where yx_shopid=$1", reset));
+    }
+
+    [Fact]
+    public async Task RenewalModeLeavesShopsThatHaveNotExpired()
+    {
+        NoTiersOrShops();
+        int tier = Tier("金牌", 20, 1);
+        int owner = User(50);
+        DateTime end = DateTime.Today.AddDays(5);
+        int live = Shop(owner, tier, 0, 7, 0, end), applied = Shop(User(50), tier, 0, 7, 1, end);
+        var b = await Browser.Admin();
+        await b.Get(Dir + "YX_RankStore.aspx?falg=check");
+        await b.Post(new() { ["YX_CH"] = live + "," + applied, ["DropD_type"] = "2" }, "But_check");
+        Assert.Contains("自动筛选操作完成", b.Html);
+        Assert.Equal(50.0, Money(owner));
+        Assert.Equal(end, Db.Scalar("select yx_endtime from yx_shop where yx_shopid=$1", live));
+        Assert.Equal(2L, Db.Scalar("select count(*) from yx_shop where yx_shopdj=$1 and yx_daytime=7", tier));
+    }
+
+    [Fact]
+    public async Task ShopReviewPagesKeepTheFilter()
+    {
+        NoTiersOrShops();
+        int tier = Tier("金牌", 20, 1);
+        for (int i = 0; i < 21; i++) Shop(User(), tier, 1, 5);
+        var b = await Browser.Admin();
+        await b.Get(Dir + "YX_RankStore.aspx?falg=check&Stat=unload");
+        string next = System.Text.RegularExpressions.Regex.Match(b.Html, @"href=""([^""]*)""[^>]*>下一页").Groups[1].Value;
+        Assert.Contains("Stat=unload", next);
+        Assert.Contains("当前：2/2页", await b.Get(System.Net.WebUtility.HtmlDecode(next)));
     }
 
     [Fact]

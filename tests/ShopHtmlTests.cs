@@ -16,7 +16,7 @@ public class ShopHtmlTests
     {
         int set = Db.CurrentSet();
         Db.Scalar("insert into yx_cmsmodel (yx_templatetype, yx_cmsmodelname, yx_cmstype, yx_cmscontent) values ($1, 'show', 'ShowProduct', $2)", set,
-            "<h1>{$Hope_Show_ProName$}</h1><p>{$Hope_Show_ProPic$}</p><p>{$YX_Progmfs$}</p><p>{$Hope_ShopUser$}</p>{$yx_sysj$}{$Hope_Show_ClassName$}{$yx_tgsl$}<div>{$shiptag$}</div>");
+            "<h1>{$Hope_Show_ProName$}</h1><p>{$Hope_Show_ProPic$}</p><p>{$YX_Progmfs$}</p><p>{$Hope_ShopUser$}</p>{$yx_sysj$}{$Hope_Show_ClassName$}{$yx_tgsl$}<div>{$shiptag$}</div><i>{$YX_area$}</i>{$strpinpai$}<ul>{$yx_strxx$}</ul>");
         Db.Scalar("insert into yx_cms (yx_cms_name, yx_cms_code, yx_cms_type, yx_templatetype) values ('shiptag', '<b>包邮</b>', '2', $1)", set);
         Seller = Db.Id("insert into yx_userinfo (yx_user, yx_userqq) values ($1, '12345') returning yx_userid", Db.Unique("卖家"));
         Class = Db.Id("insert into yx_productclass (yx_classname) values ('数码') returning yx_id");
@@ -87,5 +87,43 @@ public class ShopHtmlTests
 
         await b.Post(new(), "Button2");
         Assert.Contains("一口价相机", Html(ids[0]));
+    }
+
+    [Fact]
+    public async Task EachPageHasItsOwnDetailsBrandAndArea()
+    {
+        Setup();
+        int brand = Db.Id("insert into yx_pinpai (yx_pinpainame) values ('索尼') returning yx_id");
+        string insert = "insert into yx_product (yx_productname, yx_userid, yx_class, yx_proprice, yx_proyxq, yx_addtime, yx_pinpai, yx_prosf, yx_procs, yx_probx, yx_prohp) values ($1, $2, $3, 5, 30, now(), $4, $5, 3, 1, 0) returning yx_id";
+        int first = Db.Id(insert, "有品牌", Seller, Class, brand, 2), second = Db.Id(insert, "无品牌", Seller, Class, 0, 0);
+        var b = await Browser.Admin();
+        await b.Get(Page);
+        await b.Post(new() { ["TextBox1"] = first.ToString(), ["TextBox2"] = second.ToString() }, "Button1");
+        Assert.Matches("<ul> <LI><B>开始时间：</B>[^<]*</LI> <LI><B>结束时间：</B>[^<]*</LI><LI><B>保　　修：</B> 有保修 </LI> <LI><B>发　　票：</B> 无发票 </LI> <LI><B>付款方式：</B> 支付宝支付 </LI></ul>", Html(first));
+        Assert.Contains("<i>天津河北</i>", Html(first));
+        Assert.Contains("索尼", Html(first));
+        Assert.Matches("<ul> <LI><B>开始时间：</B>[^<]*</LI> <LI><B>结束时间：</B>[^<]*</LI><LI>", Html(second));
+        Assert.Contains("<i>河北</i>", Html(second));
+        Assert.DoesNotContain("品　　牌", Html(second));
+    }
+
+    [Fact]
+    public async Task ProgressBarShowsTheWholeTime()
+    {
+        int[] ids = Setup();
+        var b = await Browser.Admin();
+        await b.Get(Page);
+        using var con = new Npgsql.NpgsqlConnection(Db.Connection);
+        con.Open();
+        using (var hold = con.BeginTransaction())
+        {
+            new Npgsql.NpgsqlCommand("select 1 from yx_product where yx_id=" + ids[0] + " for update", con, hold).ExecuteNonQuery();
+            var made = b.Post(new() { ["TextBox1"] = ids[0].ToString(), ["TextBox2"] = ids[2].ToString() }, "Button1");
+            await Task.Delay(1500);
+            hold.Commit();
+            await made;
+        }
+        var last = System.Text.RegularExpressions.Regex.Matches(b.Html, @"setPgb\('pgbMain',\d+,\d+,(\d+)\)").Last();
+        Assert.InRange(int.Parse(last.Groups[1].Value), 1500, 60000);
     }
 }

@@ -13,6 +13,7 @@ public class Browser
 
     public string Html { get; private set; }
     public Uri Url { get; private set; }
+    public HttpStatusCode Status { get; private set; }
 
     public static async Task<Browser> Admin()
     {
@@ -58,6 +59,7 @@ public class Browser
     async Task<string> Take(HttpResponseMessage response)
     {
         Url = response.RequestMessage.RequestUri;
+        Status = response.StatusCode;
         Html = await response.Content.ReadAsStringAsync();
         return Html;
     }
@@ -78,7 +80,7 @@ public static class Web
 /// <summary>The site's database, read and prepared straight in PostgreSQL.</summary>
 public static class Db
 {
-    static readonly string Connection = Environment.GetEnvironmentVariable("YX_PG") ?? throw new InvalidOperationException("YX_PG is not set: run the tests with test.sh");
+    public static readonly string Connection = Environment.GetEnvironmentVariable("YX_PG") ?? throw new InvalidOperationException("YX_PG is not set: run the tests with test.sh");
 
     public static object Scalar(string sql, params object[] args)
     {

@@ -35,4 +35,14 @@ public class TemplateExportTests
         Assert.Contains("文件名无效", b.Html);
         Assert.False(File.Exists(Path.Combine(Web.Root, "x.mdb")));
     }
+
+    [Fact]
+    public async Task ExportWithNoSetTickedOnlyAsksForOne()
+    {
+        var b = await Browser.Admin();
+        await b.Get(Page + "?Flag=DaoC");
+        await b.Post(new() { ["t1"] = "x" }, "Button3");
+        Assert.Equal(System.Net.HttpStatusCode.OK, b.Status);
+        Assert.Contains("请选择要导出的模板", b.Html);
+    }
 }

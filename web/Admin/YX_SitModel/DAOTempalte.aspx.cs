@@ -84,6 +84,7 @@ public class Admin_YX_SitModel_DAOTempalte : System.Web.UI.Page
         else
         {
             ChangeHope_fc.Show_Msg("请选择要导出的模板");
+            return;
         }
         string Sqlstr = "select * from YX_Template where YX_ID in (" + sqlclass + ")";
         SqlCommand sqlcmd = new SqlCommand(Sqlstr, Exsql.con);

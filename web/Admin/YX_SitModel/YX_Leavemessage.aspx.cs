@@ -260,15 +260,15 @@ using ChangeHope;
             Label2.Text = "共有" + objpds.DataSourceCount + "条记录　" + objpds.PageSize + "/页";
             if (!objpds.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(page) - 1);
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (Convert.ToInt32(page) - 1);
             }
-            start.NavigateUrl = Request.CurrentExecutionFilePath +"?iPage=1";
+            start.NavigateUrl = Request.CurrentExecutionFilePath +"?Falg=views&iPage=1";
             if (!objpds.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(page) + 1);
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (Convert.ToInt32(page) + 1);
 
             }
-             max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objpds.PageCount;
+             max.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + objpds.PageCount;
              if (!IsPostBack)
              {
                  for (int i = 1; i < objpds.PageCount + 1; i++)

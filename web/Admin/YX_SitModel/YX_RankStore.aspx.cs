@@ -421,14 +421,14 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         this.Label4.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?iPages=" + (Convert.ToInt32(iPageIndex) - 1);
+            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (Convert.ToInt32(iPageIndex) - 1);
         }
-        this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?iPages=1";
+        this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=1";
         if (objPds.IsLastPage == false)
         {
-            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?ipages=" + (Convert.ToInt32(iPageIndex) + 1);
+            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (Convert.ToInt32(iPageIndex) + 1);
         }
-        maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?iPages=" + objPds.PageCount;
+        maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + objPds.PageCount;
         for (int i = 1; i < objPds.PageCount + 1; i++)
         {
             iPages.Items.Add(new ListItem(i.ToString() + "页", i.ToString()));
@@ -812,7 +812,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
 
                         // A shop not yet expired returns no row and is left untouched in this
                         // mode.
-                        if (Convert.ToString(Exc_sql.YX_GetObj("select yx_shopid from YX_Shop where YX_shopdj<>0 and yx_endtime<='" + DateTime.Now + "' and yx_shopid=" + sArray[i] + "")) != "0")
+                        if (Convert.ToString(Exc_sql.YX_GetObj("select yx_shopid from YX_Shop where YX_shopdj<>0 and yx_endtime<='" + DateTime.Now + "' and yx_shopid=" + sArray[i] + "")) != "")
                         {
 
                             if (Exc_sql.YX_GetObj("select yx_shopms from YX_Shop where yx_shopdj<>0 and yx_shopid=" + sArray[i] + "").ToString() == "0")

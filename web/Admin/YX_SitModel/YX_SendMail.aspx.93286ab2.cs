@@ -194,7 +194,10 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 		{
 			string id=Request.Form["yx_id"];
 			if (id==null || id=="") 
+			{
 				DrabeTra.DrabeTra_fc.Show_Msg("请选择订阅邮箱!");
+				return;
+			}
             	String yPath=id;
                 // The array is sized by the count of posted ids, and the addresses found overwrite
                 // it in reader order; ids with no matching row keep their raw id text in the
@@ -257,6 +260,7 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 			catch (Exception sendex)
 			{
 				DrabeTra.DrabeTra_fc.Show_Msg("发送失败！");
+				return;
 			}
 			DrabeTra.DrabeTra_fc.Show_Msg("发送成功！");
 		}

@@ -86,6 +86,8 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
         for (int i = 0; i < SetMod.Rows.Count; i++)
         {
             DataRow Mods = SetMod.Rows[i];
+            // Each product's page starts from empty values for the fields set only under a condition.
+            strxx = strpinpai = strsf = strcs = strgmfspic = Hope_gmfs = classname = "";
             sql = "update YX_Product set yx_sstart=1 where yx_id=" + Mods["yx_id"] + "";
             exsql.YX_ExecSql(sql);
             classid = Convert.ToInt32(Mods["yx_class"].ToString());
@@ -340,19 +342,19 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
                 probm = pro.YBMa;
                 if (YX_Probx == 1)
                 {
-                    strxx = "<LI><B>保　　修：</B> 有保修 </LI>";
+                    strxx += "<LI><B>保　　修：</B> 有保修 </LI>";
                 }
                 else
                 {
-                    strxx = "<LI><B>保　　修：</B> 无保修 </LI>";
+                    strxx += "<LI><B>保　　修：</B> 无保修 </LI>";
                 }
                 if (YX_Prohp == 1)
                 {
-                    strxx = " <LI><B>发　　票：</B> 有发票 </LI>";
+                    strxx += " <LI><B>发　　票：</B> 有发票 </LI>";
                 }
                 else
                 {
-                    strxx = " <LI><B>发　　票：</B> 无发票 </LI>";
+                    strxx += " <LI><B>发　　票：</B> 无发票 </LI>";
                 }
 
                 yx_zffs = "<table width='100%' style='border: 1px dashed #DDCF8F;background-color: #FFFFed;'><tr><td><img src=../images/nozfb.gif></td><td>该商品不支持支付宝，请注意交易风险！</td></table>";
@@ -704,7 +706,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
 
             Paths = Server.MapPath("~") + "\\shops\\ShowProduct_" + id + ".html";
             Cms.SetHtml(sb, Paths);
-            processBar(i, SetMod.Rows.Count,stw.Elapsed.Milliseconds);
+            processBar(i, SetMod.Rows.Count,(int)stw.ElapsedMilliseconds);
         }
         stw.Stop();
         exsql.Close();
