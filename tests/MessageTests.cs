@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Mail to subscribers (YX_SendMail.aspx) and messages between admins (YX_Leavemessage.aspx).</summary>
@@ -84,8 +83,7 @@ public class MessageTests
         {
             var b = await Browser.Admin();
             await b.Get(Dir + "YX_Leavemessage.aspx?Falg=views");
-            string next = Regex.Match(b.Html, @"href=""([^""]*)""[^>]*>下一页").Groups[1].Value;
-            Assert.Contains("当前页：第2/", await b.Get(System.Net.WebUtility.HtmlDecode(next)));
+            Assert.Contains("当前页：第2/", await b.Get(b.Link("下一页")));
         }
         finally
         {

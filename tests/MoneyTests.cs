@@ -221,9 +221,9 @@ public class MoneyTests
         for (int i = 0; i < 21; i++) Shop(User(), tier, 1, 5);
         var b = await Browser.Admin();
         await b.Get(Dir + "YX_RankStore.aspx?falg=check&Stat=unload");
-        string next = System.Text.RegularExpressions.Regex.Match(b.Html, @"href=""([^""]*)""[^>]*>下一页").Groups[1].Value;
+        string next = b.Link("下一页");
         Assert.Contains("Stat=unload", next);
-        Assert.Contains("当前：2/2页", await b.Get(System.Net.WebUtility.HtmlDecode(next)));
+        Assert.Contains("当前：2/2页", await b.Get(next));
     }
 
     [Fact]

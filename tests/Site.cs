@@ -64,6 +64,9 @@ public class Browser
         return Html;
     }
 
+    /// <summary>The address of the page's link with the given text.</summary>
+    public string Link(string text) => WebUtility.HtmlDecode(Regex.Match(Html, @"href=""([^""]*)""[^>]*>" + text).Groups[1].Value);
+
     static string Attr(string tag, string name)
     {
         var m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
