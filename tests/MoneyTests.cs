@@ -218,12 +218,14 @@ public class MoneyTests
     {
         NoTiersOrShops();
         int tier = Tier("金牌", 20, 1);
-        for (int i = 0; i < 21; i++) Shop(User(), tier, 1, 5);
+        for (int i = 0; i < 41; i++) Shop(User(), tier, 1, 5);
         var b = await Browser.Admin();
         await b.Get(Dir + "YX_RankStore.aspx?falg=check&Stat=unload");
         string next = b.Link("下一页");
         Assert.Contains("Stat=unload", next);
-        Assert.Contains("当前：2/2页", await b.Get(next));
+        Assert.Contains("当前：2/3页", await b.Get(next));
+        Assert.Contains("当前：2/3页", await b.Post(new() { ["__EVENTTARGET"] = "iPages", ["iPages"] = "2" }, null));
+        Assert.Contains("?falg=check&Stat=unload&iPages=1", b.Link("首页"));
     }
 
     [Fact]

@@ -534,14 +534,14 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         this.Label4.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?iPages=" + (Convert.ToInt32(iPageIndex) - 1);
+            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (Convert.ToInt32(iPageIndex) - 1);
         }
-        this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?iPages=1";
+        this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=1";
         if (objPds.IsLastPage == false)
         {
-            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?ipages=" + (Convert.ToInt32(iPageIndex) + 1);
+            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (Convert.ToInt32(iPageIndex) + 1);
         }
-        maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?iPages=" + objPds.PageCount;
+        maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + objPds.PageCount;
         if (!IsPostBack)
         {
             for (int i = 1; i < objPds.PageCount; i++)
