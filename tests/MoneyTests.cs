@@ -40,7 +40,9 @@ public class MoneyTests
         Assert.Equal(40.0, Money(seller));
         Assert.Equal(1, Db.Scalar("select yx_guastart from yx_orderform where yx_id=$1", order));
         Assert.Contains("已经入帐订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=edit&YX_MID=" + order + "&orderidstart=4&guastart=1"));
-        Assert.Contains("交易未完成订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=edit&YX_MID=" + order + "&orderidstart=2&guastart=0"));
+        Assert.Contains("已经入帐订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=edit&YX_MID=" + order + "&orderidstart=4&guastart=0"));
+        int shipped = Order(seller, buyer, 2, 0, price: 30);
+        Assert.Contains("交易未完成订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=edit&YX_MID=" + shipped + "&orderidstart=4&guastart=0"));
         Assert.Equal(40.0, Money(seller));
     }
 
@@ -55,6 +57,10 @@ public class MoneyTests
         Assert.Equal(7, Db.Scalar("select yx_kcnum from yx_product where yx_id=$1", product));
         Assert.Equal(1, Db.Scalar("select yx_xsnum from yx_product where yx_id=$1", product));
         Assert.Contains("只能关闭买家未付款的订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=del&YX_MID=" + order + "&orderidstart=4&guastart=0"));
+        int paid = Order(User(), User(), 2, 0, product, count: 2);
+        Assert.Contains("只能关闭买家未付款的订单", await b.Get(Dir + "YX_Guarantee.aspx?falg=del&YX_MID=" + paid + "&orderidstart=1&guastart=0"));
+        Assert.Equal(2, Db.Scalar("select yx_orderstart from yx_orderform where yx_id=$1", paid));
+        Assert.Equal(7, Db.Scalar("select yx_kcnum from yx_product where yx_id=$1", product));
     }
 
     [Fact]
@@ -142,6 +148,13 @@ public class MoneyTests
         Assert.Contains("还存在该等级的会员\\n请先删除", await b.Get(Dir + "YX_RankStore.aspx?falg=del&YX_MID=" + used));
         await b.Get(Dir + "YX_RankStore.aspx?falg=del&YX_MID=" + free);
         Assert.Equal(1L, Db.Scalar("select count(*) from yx_store where yx_id in ($1, $2)", used, free));
+        await b.Get(Dir + "YX_RankStore.aspx?falg=mager");
+        await b.Post(new() { ["yx_id"] = other + "," + used }, "But_del");
+        Assert.Contains("还存在该等级的会员", b.Html);
+        await b.Get(Dir + "YX_RankStore.aspx?falg=mager");
+        await b.Post(new() { ["yx_id"] = other + ",0" }, "But_del");
+        Assert.Contains("不能删除默认值", b.Html);
+        Assert.Equal(3L, Db.Scalar("select count(*) from yx_store where yx_id in ($1, $2, 0)", used, other));
         await b.Get(Dir + "YX_RankStore.aspx?falg=mager");
         await b.Post(new() { ["yx_id"] = other.ToString() }, "But_del");
         Assert.Equal(0L, Db.Scalar("select count(*) from yx_store where yx_id=$1", other));
@@ -243,7 +256,8 @@ public class MoneyTests
         await b.Get(Dir + "YX_Rui.aspx?YX_FS=edit&YX_MID=" + paying + "&userid=" + user);
         Assert.Equal(190.0, Db.Scalar("select yx_rui from yx_rui where yx_id=$1", paying));
         string no = (string)Db.Scalar("select yx_orderid from yx_rui where yx_id=$1", paying);
-        Assert.StartsWith(DateTime.Now.Year.ToString(), no);
+        var numbered = DateTime.ParseExact(no, "yyyyMMddHHmmssfff", null);
+        Assert.InRange(numbered, DateTime.Now.AddMinutes(-5), DateTime.Now);
         Assert.Contains("payonline/chinabank/Send.aspx?v_mid=M1001&v_oid=" + no + "&v_amount=190.00", b.Html.Replace("\\u0026", "&"));
     }
 

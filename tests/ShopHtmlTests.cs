@@ -71,14 +71,16 @@ public class ShopHtmlTests
     public async Task PagesOfAllNotYetMadeAndDatedProducts()
     {
         int[] ids = Setup();
-        int old = Product("旧商品", 0, "", 1, 1, new DateTime(2020, 5, 1));
+        int old = Product("旧商品", 0, "", 1, 1, new DateTime(2020, 5, 1)), big = 40000;
+        Db.Scalar("update yx_product set yx_id=$1 where yx_id=$2", big, Product("大编号", 0, "", 1, 1));
         Db.Scalar("update yx_product set yx_sstart=1 where yx_id=$1", ids[0]);
-        Gone(ids.Append(old).ToArray());
+        Gone(ids.Append(old).Append(big).ToArray());
         var b = await Browser.Admin();
         await b.Get(Page);
         await b.Post(new(), "Button4");
         Assert.False(File.Exists(Path.Combine(Web.Root, "shops", "ShowProduct_" + ids[0] + ".html")));
         Assert.Contains("团购耳机", Html(ids[2]));
+        Assert.Contains("大编号", Html(big));
         Assert.Equal(0L, Db.Scalar("select count(*) from yx_product where yx_sstart=0"));
 
         await b.Post(new() { ["starttime"] = "2020-04-30", ["endtime"] = "2020-05-02" }, "Button3");

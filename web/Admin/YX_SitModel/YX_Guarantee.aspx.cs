@@ -27,8 +27,14 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
     {
         falg = System.Web.HttpContext.Current.Request["falg"];
         orderid = Convert.ToInt32(System.Web.HttpContext.Current.Request["YX_MID"]);
-        orderidstart = Convert.ToInt32(System.Web.HttpContext.Current.Request["orderidstart"]);
-        guastart = Convert.ToInt32(System.Web.HttpContext.Current.Request["guastart"]);
+        if (falg == "edit" || falg == "del")   //订单状态和转账状态取自数据库中的订单
+        {
+            SqlCommand cmd = new SqlCommand("select yx_orderstart from YX_OrderForm where yx_id=@id", Exc_sql.con);
+            cmd.Parameters.AddWithValue("@id", orderid);
+            orderidstart = Convert.ToInt32(Exc_sql.YX_GetObj(cmd));
+            cmd.CommandText = "select yx_guastart from YX_OrderForm where yx_id=@id";
+            guastart = Convert.ToInt32(Exc_sql.YX_GetObj(cmd));
+        }
 
         
 

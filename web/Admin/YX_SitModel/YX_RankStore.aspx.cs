@@ -298,16 +298,19 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         sql = "select * from YX_Store order by YX_Ordinal asc";
         dg1.Dispose();
         Exc_sql.Open();
-        SqlDataAdapter sda = new SqlDataAdapter(sql, Exc_sql.con);
-        DataSet ds = new DataSet();
-        sda.Fill(ds);
-        // With no rows the grid is left unbound and the paging labels and links are never set.
-        if (ds.Tables[0].Rows.Count != 0)
+        try
         {
-            dg1.DataSource = datalistbind(ds.Tables[0]);
-            dg1.DataBind();
+            SqlDataAdapter sda = new SqlDataAdapter(sql, Exc_sql.con);
+            DataSet ds = new DataSet();
+            sda.Fill(ds);
+            // With no rows the grid is left unbound and the paging labels and links are never set.
+            if (ds.Tables[0].Rows.Count != 0)
+            {
+                dg1.DataSource = datalistbind(ds.Tables[0]);
+                dg1.DataBind();
+            }
         }
-        Exc_sql.Close();
+        finally { Exc_sql.Close(); }
     }
     public void binds()
     {
@@ -339,15 +342,18 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         }
         dg2.Dispose();
         Exc_sql.Open();
-        SqlDataAdapter sda = new SqlDataAdapter(sql, Exc_sql.con);
-        DataSet ds = new DataSet();
-        sda.Fill(ds);
-        if (ds.Tables[0].Rows.Count != 0)
+        try
         {
-            dg2.DataSource = datalistbinds(ds.Tables[0]);
-            dg2.DataBind();
+            SqlDataAdapter sda = new SqlDataAdapter(sql, Exc_sql.con);
+            DataSet ds = new DataSet();
+            sda.Fill(ds);
+            if (ds.Tables[0].Rows.Count != 0)
+            {
+                dg2.DataSource = datalistbinds(ds.Tables[0]);
+                dg2.DataBind();
+            }
         }
-        Exc_sql.Close();
+        finally { Exc_sql.Close(); }
     }
     private PagedDataSource datalistbind(DataTable dt)
     {
@@ -357,8 +363,8 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         // Twenty rows per page. For example, 45 tiers give 3 pages, the last holding 5.
         objPds.PageSize = 20;
         int iPageIndex;
-        // Without an iPage parameter the first page is shown.
-        if (Request["iPage"] != null)
+        // Without an iPage parameter the first page is shown, and past the last page the last.
+        if (Request["iPage"] != null && Convert.ToInt32(Request["iPage"]) <= objPds.PageCount)
         {
             iPageIndex = Convert.ToInt32(Request["iPage"]);
         }
@@ -404,7 +410,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         objPds.AllowPaging = true;
         objPds.PageSize = 20;
         int iPageIndex;
-        if (Request["iPages"] != null)
+        if (Request["iPages"] != null && Convert.ToInt32(Request["iPages"]) <= objPds.PageCount)
         {
             iPageIndex = Convert.ToInt32(Request["iPages"]);
         }
@@ -613,7 +619,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             xuehao = Convert.ToInt32(Text_sx.Text.Trim().ToString());
             num = Convert.ToInt32(Text_num.Text.Trim().ToString());
             // YX_Ordinal must be unique across tiers, so a priority already in use is refused.
-            sql = "select YX_Ordinal from YX_Store where YX_Ordinal=" + xuehao + "";
+            sql = "select count(0) from YX_Store where YX_Ordinal=" + xuehao + "";
             if (Exc_sql.YX_Execint(sql) == 0)
             {
                 sql = "insert into YX_Store(yx_name,yx_money,YX_Ordinal,YX_Num)values('" + name + "'," + money + "," + xuehao + "," + num + ")";
@@ -655,7 +661,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             else
             {
                 // A new priority is accepted only if no other tier holds it.
-                sql = "select YX_Ordinal from YX_Store where YX_Ordinal=" + xuehao + "";
+                sql = "select count(0) from YX_Store where YX_Ordinal=" + xuehao + "";
                 if (Exc_sql.YX_Execint(sql) == 0)
                 {
                     sql = "update YX_Store set yx_name='" + name + "',yx_money=" + money + ",YX_Ordinal=" + xuehao + ",YX_Num=" + num + " where yx_id=" + id + "";
@@ -685,6 +691,23 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             {
                 DrabeTra.DrabeTra_fc.Show_Msg("操作失败");
                 return;
+            }
+            // As in the single delete, the default tier 0 and a tier still used by a shop are kept.
+            SqlCommand cmd = new SqlCommand("select count(0) from YX_Shop where YX_Shopdj=@dj", Exc_sql.con);
+            cmd.Parameters.Add("@dj", SqlDbType.Int);
+            foreach (string part in n.Split(','))
+            {
+                cmd.Parameters["@dj"].Value = Convert.ToInt32(part);
+                if (Convert.ToInt32(part) == 0)
+                {
+                    DrabeTra.DrabeTra_fc.Show_Msg("不能删除默认值", "?");
+                    return;
+                }
+                if (Convert.ToInt32(Exc_sql.YX_GetObj(cmd)) > 0)
+                {
+                    DrabeTra.DrabeTra_fc.Show_Msg("还存在该等级的会员\\n请先删除该等级的会员在删除该等级", "?");
+                    return;
+                }
             }
             sql = "delete from YX_Store where yx_id in(" + n + ")";
             Exc_sql.YX_ExecSql(sql);

@@ -75,17 +75,18 @@ private int id;
 							Exc_sql.Open();
 							string YX_flag;
 
-							// The order number joins year, month, day, hour, minute and
-							// millisecond with no padding and no seconds. For example 2024-03-05
-							// 09:07, 42 ms gives "202435974"; different times can give the same
-							// number.
-							string[] arrtim = new string[6];
-							arrtim[0] = DateTime.Now.Year.ToString();
-							arrtim[1] = DateTime.Now.Month.ToString();
-							arrtim[2] = DateTime.Now.Day.ToString();
-							arrtim[3] = DateTime.Now.TimeOfDay.Hours.ToString();
-							arrtim[4] = DateTime.Now.TimeOfDay.Minutes.ToString();
-							arrtim[5] = DateTime.Now.TimeOfDay.Milliseconds.ToString();
+							// The order number joins year, month, day, hour, minute, second and
+							// millisecond of one moment, each padded to its full width. For example
+							// 2024-03-05 09:07:03, 42 ms gives "20240305090703042".
+							DateTime now = DateTime.Now;
+							string[] arrtim = new string[7];
+							arrtim[0] = now.Year.ToString();
+							arrtim[1] = now.Month.ToString("00");
+							arrtim[2] = now.Day.ToString("00");
+							arrtim[3] = now.TimeOfDay.Hours.ToString("00");
+							arrtim[4] = now.TimeOfDay.Minutes.ToString("00");
+							arrtim[5] = now.TimeOfDay.Seconds.ToString("00");
+							arrtim[6] = now.TimeOfDay.Milliseconds.ToString("000");
 							YX_flag = string.Concat(arrtim);
 							double yx_rmb;
 							sql = "select yx_money from yx_rui where yx_id="+id+"";

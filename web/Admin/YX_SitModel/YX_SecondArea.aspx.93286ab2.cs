@@ -59,7 +59,7 @@ protected global::System.Web.UI.HtmlControls.HtmlForm form1;
 			YX_FS = Request["YX_FS"];
 			id = Convert.ToInt32(Request["YX_MID"]);
 			falg = Convert.ToInt32(Request["falg"]);
-			keyword = HttpUtility.UrlDecode(Request["keyword"]);
+			keyword = HttpUtility.UrlDecode(Request["keyword"] ?? "");
 			searchtype = Request["searchtype"];
 			//判断关键字为空时不需要执行sql
 			if (!(keyword == ""))
@@ -128,9 +128,14 @@ protected global::System.Web.UI.HtmlControls.HtmlForm form1;
 		/// </summary>
 		protected void Button2_Click(object sender, System.EventArgs e)
 		{
-			// yx_id carries the values of the ticked boxes as a comma-separated list. If nothing
-			// is ticked, the IN list is empty.
+			// yx_id carries the values of the ticked boxes as a comma-separated list; with nothing
+			// ticked nothing is done.
 			string strid = Request["yx_id"];
+			if (string.IsNullOrEmpty(SafeIdList(strid)))
+			{
+				DrabeTra.DrabeTra_fc.Show_Msg("请选择要操作的项");
+				return;
+			}
 			sql = "update YX_Shop set yx_stat=1 where yx_shopid in(" + SafeIdList(strid) + ")";
             Exc_sql.YX_ExecSql(sql);
             DrabeTra.DrabeTra_fc.Show_Msg("操作成功", "?");
@@ -156,14 +161,14 @@ protected global::System.Web.UI.HtmlControls.HtmlForm form1;
 				string wherestr;
 				wherestr = "";
 				// Text searches are escaped by doubling quotes, and an id search keeps only the
-				// numeric parts. Search type 4 counts "1" or 开通 as switched on and anything else
-				// as not switched on.
+				// numeric parts, with 0, which no shop has, so that the list is never empty. Search
+				// type 4 counts "1" or 开通 as switched on and anything else as not switched on.
 				if (keyword != "")
 				{
 					switch (searchtype)
 					{
 						case "1":
-							wherestr = " yx_shopid=" + SafeIdList(keyword);
+							wherestr = " yx_shopid in(" + SafeIdList(keyword + ",0") + ")";
 							break;
 						case "2":
 							wherestr = " yx_shopuser like '%" + SqlText(keyword) + "%'";

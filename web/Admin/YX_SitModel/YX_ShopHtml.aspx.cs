@@ -406,12 +406,15 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             //----获取分类名称----
             string classsql = "select YX_ClassName from YX_ProductClass where YX_ID=" + classid + "";
             SqlDataReader dr0 = exsql.Re_dr(classsql);
-            if (dr0.Read())
+            try
             {
-                classname = dr0[0].ToString();
+                if (dr0.Read())
+                {
+                    classname = dr0[0].ToString();
 
+                }
             }
-            dr0.Close();
+            finally { dr0.Close(); }
             //----获取店铺---
             ChangeHope.ChangHope_DB CHsys = new ChangeHope.ChangHope_DB();
             string sqlShop = "select yx_shopdj,yx_guastart from YX_Shop where yx_shopuserid=" + userid + "";
@@ -419,12 +422,15 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             int sqlIco = 0;
             string strStore = "";
             SqlDataReader drShop = exsql.Re_dr(sqlShop);
-            if (drShop.Read())
+            try
             {
-                sqldj = Convert.ToInt32(drShop["yx_guastart"].ToString());
-                sqlIco = Convert.ToInt32(drShop["yx_shopdj"].ToString());
+                if (drShop.Read())
+                {
+                    sqldj = Convert.ToInt32(drShop["yx_guastart"].ToString());
+                    sqlIco = Convert.ToInt32(drShop["yx_shopdj"].ToString());
+                }
             }
-            drShop.Close();
+            finally { drShop.Close(); }
             string sqlStore = ((object)exsql.YX_GetObj("select YX_Name from YX_Store where yx_id=" + sqlIco + "")).ToString();
             strStore = "<font color=#FA7400>" + sqlStore + "</font>";
             if (sqldj == 1)
@@ -606,7 +612,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             }
 
 
-            string ViewN = "update YX_Product set YX_ViewNum=YX_ViewNum+1 where YX_ID=" + Convert.ToInt16(id) + "";
+            string ViewN = "update YX_Product set YX_ViewNum=YX_ViewNum+1 where YX_ID=" + Convert.ToInt32(id) + "";
             exsql.YX_ExecSql(ViewN);
 
             tmp = Cms.GetMob("ShowProduct", Cms.TemplateID());
