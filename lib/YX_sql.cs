@@ -48,6 +48,14 @@ namespace ChangeHope
             Run(new SqlCommand(sql, con), false);
         }
 
+        /// <summary>
+        /// The same for a command on con, such as one with parameters.
+        /// </summary>
+        public void YX_ExecSql(SqlCommand cmd)
+        {
+            Run(cmd, false);
+        }
+
         public void Executesql(string sql)
         {
             Run(new SqlCommand(sql, con), false);

@@ -28,6 +28,7 @@ public class MessageTests
 
         await b.Post(new() { ["yx_id"] = a + "," + c, ["TextBox1"] = "shop@example.com", ["TextBox3"] = "Shop", ["TextBox4"] = "New arrivals", ["TextBox5"] = "Hello friends" }, "Button2");
         Assert.Contains("发送成功", b.Html);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(b.Html, "<option"));
         var mails = Directory.GetFiles(mailDir).Select(File.ReadAllText).ToList();
         Assert.Equal(2, mails.Count);
         foreach (var to in new[] { "a@example.com", "c@example.com" })
@@ -84,6 +85,9 @@ public class MessageTests
             var b = await Browser.Admin();
             await b.Get(Dir + "YX_Leavemessage.aspx?Falg=views");
             Assert.Contains("当前页：第2/", await b.Get(b.Link("下一页")));
+            await b.Get(Dir + "YX_Leavemessage.aspx?Falg=views");
+            Assert.Contains("当前页：第2/", await b.Post(new() { ["__EVENTTARGET"] = "iPage", ["iPage"] = "2" }, null));
+            Assert.Contains("当前页：第1/", await b.Get(b.Link("首页")));
         }
         finally
         {
@@ -126,6 +130,15 @@ public class MessageTests
         await mine.Get(Dir + "YX_Leavemessage.aspx?Falg=del&YX_Id=" + otherId);
         Assert.Contains("记录清空", mine.Html);
         Assert.Equal("", Text(me + "send" + other + ".txt"));
+        Db.Scalar("update yx_leavems set yx_start=1 where yx_senduser=$1 and yx_reluser=$2", me, other);
+        await theirs.Get(Dir + "YX_Leavemessage.aspx?Falg=del&YX_Id=" + meId);
+        Assert.Equal("", Text(other + "rel" + me + ".txt"));
+        Assert.Equal(0, Db.Scalar("select yx_start from yx_leavems where yx_senduser=$1 and yx_reluser=$2", me, other));
+
+        await mine.Get(Dir + "YX_Leavemessage.aspx?Falg=edit");
+        mine.Expire("adminlogin");
+        await mine.Post(new() { ["DropDownList1"] = other, ["TextBox2"] = "再发一条" }, "Button4");
+        Assert.Contains("登陆超时", mine.Html);
         foreach (var f in Directory.GetFiles(Path.Combine(Web.Root, "ServerTXT"), "adm*.txt")) File.Delete(f);
     }
 }

@@ -9,7 +9,10 @@ using Xunit;
 public class Browser
 {
     static readonly string Site = Environment.GetEnvironmentVariable("YX_SITE") ?? throw new InvalidOperationException("YX_SITE is not set: run the tests with test.sh");
-    readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+    readonly CookieContainer cookies = new CookieContainer();
+    readonly HttpClient http;
+
+    public Browser() => http = new HttpClient(new HttpClientHandler { CookieContainer = cookies });
 
     public string Html { get; private set; }
     public Uri Url { get; private set; }
@@ -27,6 +30,9 @@ public class Browser
         await Get("/admin/index.aspx");
         await Post(new() { ["TextBox1"] = name, ["TextBox2"] = password }, "Button1");
     }
+
+    /// <summary>Drops a cookie, as a browser does when it expires.</summary>
+    public void Expire(string name) => cookies.GetCookies(new Uri(Site))[name].Expired = true;
 
     public async Task<string> Get(string path) => await Take(await http.GetAsync(new Uri(new Uri(Site), path)));
 

@@ -45,9 +45,9 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
             myStreamWrite.Write(WriteWord);
             myStreamWrite.Close();
         }
-        catch
+        catch (Exception ex)
         {
-           
+            DrabeTra_fc.Show_Msg("保存失败：" + ex.Message);
         }
 
     }
@@ -92,8 +92,8 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         ReWriteReadinnerText(filename, TextBox1.Text.ToString());
-        // Reloads from disk so the box shows what was actually stored. A swallowed write error
-        // leaves the old text in place.
+        // Reloads from disk so the box shows what was actually stored. After a failed write, which
+        // is reported, that is the old text.
         TextBox1.Text = ReaderFileData(filename);
     }
 }

@@ -25,7 +25,10 @@ using ChangeHope;
         {
             string Falgs = Request["Falg"];
             id = Convert.ToInt32(Request["YX_Id"]);
-            yxadmin = ProductCMS.Decrypt(Request.Cookies["adminlogin"]["yx_admin"]);
+            if (Request.Cookies["adminlogin"] != null && Request.Cookies["adminlogin"]["yx_admin"] != null)
+            {
+                yxadmin = ProductCMS.Decrypt(Request.Cookies["adminlogin"]["yx_admin"]);
+            }
             Panel1.Visible = true;
             Panel2.Visible = false;
             Panel4.Visible = false;
@@ -101,11 +104,16 @@ using ChangeHope;
                         filename = dr["yx_adminuser"].ToString();
                     }
                     dr.Close();
-                    filename = ProductCMS.Decrypt(Request.Cookies["adminlogin"]["yx_admin"]) + "send" + filename + ".txt";
+                    //admin是发送者时清空发送的记录，是接收者时清空收到的记录
+                    SqlCommand cmd = new SqlCommand("select count(0) from YX_LeaveMS where yx_senduser=@admin and yx_reluser=@user", Exc_sql.con);
+                    cmd.Parameters.AddWithValue("@admin", yxadmin);
+                    cmd.Parameters.AddWithValue("@user", filename);
+                    bool send = Convert.ToInt32(Exc_sql.YX_GetObj(cmd)) != 0;
+                    filename = ProductCMS.Decrypt(Request.Cookies["adminlogin"]["yx_admin"]) + (send ? "send" : "rel") + filename + ".txt";
                     delText(filename, "");
                     //--------------------修改开始未0
-                    sql = "update YX_LeaveMS set yx_start=0 where yx_id=" + id + "";
-                    Exc_sql.YX_ExecSql(sql);
+                    cmd.CommandText = send ? "update YX_LeaveMS set yx_start=0 where yx_senduser=@admin and yx_reluser=@user" : "update YX_LeaveMS set yx_start=0 where yx_senduser=@user and yx_reluser=@admin";
+                    Exc_sql.YX_ExecSql(cmd);
                     ChangeHope_fc.Show_Msg("记录清空", "YX_Leavemessage.aspx?Falg=views");
                 }
             }
@@ -281,7 +289,7 @@ using ChangeHope;
         }
         protected void sic(object sender, EventArgs e)
         {
-            sql = "select yx_id,yx_adminuser,yx_stat,yx_lystat from YX_Manage where yx_stat=0 and yx_adminuser<>'"+yxadmin+"'";
+            sql = "select distinct(m.yx_id),m.yx_adminuser,m.yx_stat,l.yx_start from YX_Manage as m inner join YX_LeaveMS as l on m.yx_adminuser=l.yx_senduser or m.yx_adminuser=l.yx_reluser where  m.yx_adminuser<>'"+yxadmin+"'";
             ChangHope_DB chp = new ChangHope_DB();
             DataSet ds = chp.Db_ds(sql, "loginfo");
             PagedDataSource objpds1 = new PagedDataSource();
@@ -302,15 +310,15 @@ using ChangeHope;
             Label2.Text = "共有" + objpds1.DataSourceCount + "条记录　" + objpds1.PageSize + "/页";
             if (!objpds1.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(page1) - 1);
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (Convert.ToInt32(page1) - 1);
             }
-            start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1";
+            start.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=1";
             if (!objpds1.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(page1) + 1);
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (Convert.ToInt32(page1) + 1);
 
             }
-            max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objpds1.PageCount;
+            max.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + objpds1.PageCount;
             if (!IsPostBack)
             {
                 for (int i = 1; i < objpds1.PageCount + 1; i++)
@@ -356,7 +364,7 @@ using ChangeHope;
         }
         protected void Button4_Click(object sender, EventArgs e)
         {
-            if (Request.Cookies["adminlogin"]["yx_admin"] != null)
+            if (Request.Cookies["adminlogin"] != null && Request.Cookies["adminlogin"]["yx_admin"] != null)
             {
                 yxadmin = Request.Cookies["adminlogin"]["yx_admin"];
 
@@ -381,7 +389,7 @@ using ChangeHope;
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (Request.Cookies["adminlogin"]["yx_admin"] != null)
+            if (Request.Cookies["adminlogin"] != null && Request.Cookies["adminlogin"]["yx_admin"] != null)
             {
                 yxadmin = Request.Cookies["adminlogin"]["yx_admin"];
 

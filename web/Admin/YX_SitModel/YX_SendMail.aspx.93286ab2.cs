@@ -70,8 +70,8 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
         }
         
 		/// <summary>
-		/// A delete request from the query string runs only on first load; the list is then bound
-		/// again below, so it is bound twice on that request.
+		/// A delete request from the query string runs only on first load and binds the list
+		/// itself; every other request binds it below.
 		/// </summary>
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
@@ -82,12 +82,12 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 					bind("select * from YX_Mailsubscribe");
 				
 			}
-			bind("select * from YX_Mailsubscribe");
+			else
+				bind("select * from YX_Mailsubscribe");
 
 		}
 		/// <summary>
-		/// Each call adds a new set of page numbers to the iPage drop-down, so binding twice lists
-		/// every page number twice.
+		/// On first load the page numbers go into the iPage drop-down; a postback keeps them.
 		/// </summary>
 		public void bind(string sql){
 			dg1.Dispose();
@@ -99,8 +99,8 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 		}
 
 		/// <summary>
-		/// Wraps the table in a 20-row pager. A requested page of 0 gives index -1, and a page past
-		/// the end gives an index past the last page.
+		/// Wraps the table in a 20-row pager. A requested page below 1 shows the first page, and a
+		/// page past the end the last.
 		/// </summary>
 		private System.Web.UI.WebControls.PagedDataSource datalistbind(DataTable dt)
 		{
@@ -112,7 +112,7 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 			pds.PageSize=20;
 			int curpage;
 			//显示当前页  
-			if(Request["iPage"]!=null)
+			if(Request["iPage"]!=null && Convert.ToInt32(Request["iPage"]) >= 1 && Convert.ToInt32(Request["iPage"]) <= pds.PageCount)
 				curpage=Convert.ToInt32(Request["iPage"]);
 			else
 				if(Convert.ToInt32(Request["iPage"]) > pds.PageCount) 
@@ -136,9 +136,12 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 				next.NavigateUrl=Request.CurrentExecutionFilePath+"?ipage="+(Convert.ToInt32(curpage)+1)+"&YX_flag="+flag+"&type=select";
 			max.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+pds.PageCount+"&YX_flag="+flag+"&type=select";
 			//绑定DrapDownList
-			for(i=1;i<pds.PageCount+1;i++)
+			if(!IsPostBack)
 			{
-				iPage.Items.Add(new ListItem(i.ToString()+"页",i.ToString()));
+				for(i=1;i<pds.PageCount+1;i++)
+				{
+					iPage.Items.Add(new ListItem(i.ToString()+"页",i.ToString()));
+				}
 			}
 			return pds;
 		}
@@ -200,8 +203,7 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 			}
             	String yPath=id;
                 // The array is sized by the count of posted ids, and the addresses found overwrite
-                // it in reader order; ids with no matching row keep their raw id text in the
-                // array.
+                // it in reader order; it is then cut to the addresses found.
                 string[] names = yPath.Split( ',');
 				//存值到names[];
 				sql = "select yx_mail from YX_Mailsubscribe where yx_id in ("+SafeIdList(id)+")";
@@ -213,6 +215,7 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 					names[i]=dr["yx_mail"].ToString();//存所有订阅email到names[];
 				}
 				dr.Close();
+				Array.Resize(ref names, i + 1);
 
 			// All four fields must be filled, but this check runs after the address lookup, so the
 			// lookup happens even when the form is incomplete.
