@@ -7,6 +7,15 @@ public class CmsTests
 
     static int Channel(string name) => Db.Id("insert into yx_channel (yx_channelname) values ($1) returning yx_id", name);
 
+    /// <summary>Makes the database refuse a stylesheet whose content is "refused", as a constraint does.</summary>
+    static IDisposable RefusedCss()
+    {
+        Db.Scalar("alter table yx_cmscss add constraint yx_css_refused check (yx_csscontent <> 'refused')");
+        return new Undo(() => Db.Scalar("alter table yx_cmscss drop constraint yx_css_refused"));
+    }
+
+    sealed class Undo(Action undo) : IDisposable { public void Dispose() => undo(); }
+
     [Fact]
     public async Task CssIsAddedOnceForTheCurrentSet()
     {
@@ -16,6 +25,15 @@ public class CmsTests
         {
             var b = await Browser.Admin();
             await b.Get(Dir + "YX_Admin_Css.aspx?Flag=Add");
+            using (RefusedCss())
+                await b.Post(new() { ["TextBox2"] = "main", ["TextBox3"] = "refused" }, "Button1");
+            Assert.Contains("写入失败", b.Html);
+            Assert.DoesNotContain("操作成功", b.Html);
+            Assert.False(File.Exists(Path.Combine(Web.Root, skin, "main.css")));
+            await b.Post(new() { ["TextBox2"] = "main/x", ["TextBox3"] = "p {}" }, "Button1");
+            Assert.Contains("写入失败", b.Html);
+            Assert.DoesNotContain("操作成功", b.Html);
+            Db.Scalar("delete from yx_cmscss where yx_templatetype=$1", set);
             await b.Post(new() { ["TextBox2"] = "main", ["TextBox3"] = "body { color: red; }" }, "Button1");
             Assert.Equal("body { color: red; }", Db.Scalar("select yx_csscontent from yx_cmscss where yx_templatetype=$1", set));
             Assert.Equal("body { color: red; }", File.ReadAllText(Path.Combine(Web.Root, skin, "main.css")));
@@ -38,7 +56,14 @@ public class CmsTests
         {
             var b = await Browser.Admin();
             Assert.Contains("a { }", await b.Get(Dir + "YX_Admin_Css.aspx"));
-            await b.Post(new() { ["TextBox4"] = "a { color: blue; }" }, "Button3");
+            using (RefusedCss())
+                await b.Post(new() { ["TextBox4"] = "refused" }, "Button3");
+            Assert.Contains("写入失败", b.Html);
+            Assert.DoesNotContain("操作成功", b.Html);
+            Assert.False(File.Exists(Path.Combine(Web.Root, skin, "site.css")));
+            await b.Post(new() { ["TextBox1"] = "site/x", ["TextBox4"] = "a { }" }, "Button3");
+            Assert.DoesNotContain("操作成功", b.Html);
+            await b.Post(new() { ["TextBox1"] = "site", ["TextBox4"] = "a { color: blue; }" }, "Button3");
             Assert.Equal("a { color: blue; }", Db.Scalar("select yx_csscontent from yx_cmscss where yx_templatetype=$1", set));
             Assert.Equal("a { color: blue; }", File.ReadAllText(Path.Combine(Web.Root, skin, "site.css")));
         }
@@ -181,6 +206,11 @@ public class CmsTests
         Assert.Contains(name, await b.Get(Dir + "YX_Module.aspx?ChannelID=" + channel));
         await b.Post(new() { ["YX_CH"] = id.ToString() }, "Button2");
         Assert.Equal(0L, Db.Scalar("select count(*) from yx_modcms where yx_id=$1", id));
+
+        int tag = Db.Id("insert into yx_cms (yx_cms_name, yx_cms_sm, yx_cms_code, yx_cms_type, yx_templatetype) values ($1, 'tag sm', 'tag code', '2', $2) returning yx_id", name + "tag", set);
+        Assert.Contains("value=\"" + name + "tag\"", await b.Get(Dir + "YX_Module.aspx?YX_FS=EditCMS&YX_FX=" + tag));
+        await b.Post(new() { ["DropDownList2"] = "0" }, "Button3");
+        Assert.Equal(1L, Db.Scalar("select count(*) from yx_modcms where yx_modcmsname=$1 and channeltype=0", name + "tag"));
     }
 
     [Fact]

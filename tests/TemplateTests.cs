@@ -87,10 +87,10 @@ public class TemplateTests
             Assert.Equal(0L, Db.Scalar("select count(*) from " + table + " where yx_templatetype=$1", id));
 
         Db.Scalar("update yx_template set yx_template_selectedflag=0");
-        int current = NewSet(Db.Unique("keep"), 1);
+        int other = NewSet(Db.Unique("other")), current = NewSet(Db.Unique("keep"), 1);
         await b.Get(Page + "?Flag=Admin");
-        await b.Post(new() { ["YX_CH"] = current.ToString(), ["DropDownList1"] = "2" }, "Button2");
+        await b.Post(new() { ["YX_CH"] = other + "," + current, ["DropDownList1"] = "2" }, "Button2");
         Assert.Contains("选中状态的模板不能删除", b.Html);
-        Assert.Equal(1L, Db.Scalar("select count(*) from yx_template where yx_id=$1", current));
+        Assert.Equal(2L, Db.Scalar("select count(*) from yx_template where yx_id in ($1, $2)", other, current));
     }
 }

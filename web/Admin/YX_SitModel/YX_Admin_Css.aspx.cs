@@ -38,9 +38,9 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
                         TextBox4.Text = rs[3].ToString();
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    ChangeHope_fc.Show_Msg(ex.Message);
                 }
                 finally
                 {
@@ -66,9 +66,10 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
             cmd.Parameters[1].Value = this.TextBox4.Text;
             cmd.ExecuteNonQuery();
         }
-        catch
+        catch (Exception ex)
         {
-
+            ChangeHope_fc.Show_Msg("写入失败" + ex.Message);
+            return;
         }
         finally
         {
@@ -98,6 +99,7 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
         {
 
             ChangeHope_fc.Show_Msg(ex.Message);
+            return;
         }
         ChangeHope_fc.Show_Msg("操作成功", "YX_Admin_Css.aspx");
     }
@@ -129,10 +131,15 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
             cmd.ExecuteNonQuery();
 
         }
+        catch (System.Threading.ThreadAbortException)
+        {
+            throw;
+        }
         catch (Exception ex)
         {
 
             ChangeHope_fc.Show_Msg("写入失败" + ex.Message);
+            return;
         }
         finally
         {
@@ -158,9 +165,10 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
             sw.Flush();
             sw.Close();
         }
-        catch
+        catch (Exception ex)
         {
-            ChangeHope_fc.Show_Msg("写入失败");
+            ChangeHope_fc.Show_Msg("写入失败" + ex.Message);
+            return;
         }
         ChangeHope_fc.Show_Msg("操作成功", "YX_Admin_Css.aspx");
     }

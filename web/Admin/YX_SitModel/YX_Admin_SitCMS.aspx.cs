@@ -157,7 +157,14 @@ public partial class Admin_YX_SitModel_YX_Admin_SitCMS : System.Web.UI.Page
         SqlDataAdapter exdata = new SqlDataAdapter();
         exdata.SelectCommand = new SqlCommand(exstr, Exsql.con);
         DataSet exds = new DataSet();
-        exdata.Fill(exds, "drop");
+        try
+        {
+            exdata.Fill(exds, "drop");
+        }
+        finally
+        {
+            Exsql.Close();
+        }
         DdLIST.DataSource = exds;
         DdLIST.DataTextField = "YX_ChannelName";
         DdLIST.DataValueField = "YX_ID";

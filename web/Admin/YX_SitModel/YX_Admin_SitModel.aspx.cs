@@ -51,9 +51,11 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
                     if (dr.Read())
                     {
                         TextBox1.Text = dr[2].ToString();
-                        // SelectedValue throws if the stored type is not in the list; the empty
-                        // catch then leaves the remaining boxes blank.
-                        DropDownList3.SelectedValue = dr[3].ToString();
+                        // A stored type that is not in the list leaves the list as it is.
+                        if (DropDownList3.Items.FindByValue(dr[3].ToString()) != null)
+                        {
+                            DropDownList3.SelectedValue = dr[3].ToString();
+                        }
                         TextBox5.Text = dr["YX_CMSSM"].ToString();
                         TextBox4.Text = dr[5].ToString();
                     }
@@ -132,8 +134,9 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
             dg1.DataSource = ds.Tables["CMS_1"].DefaultView;
             dg1.DataBind();
         }
-        catch
+        catch (Exception err)
         {
+            Response.Write(err.Message);
         }
         finally
         {
@@ -165,13 +168,19 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
         //调用删除方法
         string sql;
         Exc_sql.Open();
-        string YX_CH = Request.Form["YX_CH"];
-        sql = "delete from YX_CMSModel where YX_ID in (" + IdList(YX_CH) + ")";
+        try
+        {
+            string YX_CH = Request.Form["YX_CH"];
+            sql = "delete from YX_CMSModel where YX_ID in (" + IdList(YX_CH) + ")";
 
-        Exc_sql.YX_ExecSql(sql);
-        // Response.Redirect ends the request by default, so the Close after it does not run here.
-        Response.Redirect("YX_Admin_SitModel.aspx");
-        Exc_sql.Close();
+            Exc_sql.YX_ExecSql(sql);
+            // Response.Redirect ends the request by default; the finally still closes the connection.
+            Response.Redirect("YX_Admin_SitModel.aspx");
+        }
+        finally
+        {
+            Exc_sql.Close();
+        }
 
     }
     protected void Button1_Click(object sender, EventArgs e)
@@ -206,6 +215,7 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
         }
         catch
         {
+            DrabeTra_fc.Show_Msg("系统发生错误！");
         }
         finally
         {
@@ -293,9 +303,9 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
             dg1.DataSource = ds.Tables["CMS_1"].DefaultView;
             dg1.DataBind();
         }
-        catch
+        catch (Exception err)
         {
-
+            Response.Write(err.Message);
         }
         finally
         {

@@ -135,24 +135,31 @@ public partial class Admin_YX_SitModel_YX_Amin_CMS : System.Web.UI.Page
     protected void Button3_Click(object sender, EventArgs e)
     {
         Exsql.Open();
-        string sql = "update YX_CMS set YX_CMS_Name=@YX_CMS_Name,YX_CMS_Code=@YX_CMS_Code,YX_CMS_SM=@YX_CMS_SM,ChannelType=@ChannelType where YX_ID=@YX_ID";
-        SqlCommand cmd = new SqlCommand(sql, Exsql.con);
-        cmd.Parameters.Add(new SqlParameter("@YX_CMS_Name", System.Data.SqlDbType.VarChar, 50));
-        cmd.Parameters.Add(new SqlParameter("@YX_CMS_Code", System.Data.SqlDbType.Text, 50000));
-        cmd.Parameters.Add(new SqlParameter("@YX_CMS_SM", System.Data.SqlDbType.VarChar, 50));
-        cmd.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.Int));
-        // The id goes in as VarChar, so a non-numeric YX_FX is converted by SQL Server and the
-        // update fails there.
-        cmd.Parameters.Add(new SqlParameter("@YX_ID", System.Data.SqlDbType.VarChar, 50));
+        try
+        {
+            string sql = "update YX_CMS set YX_CMS_Name=@YX_CMS_Name,YX_CMS_Code=@YX_CMS_Code,YX_CMS_SM=@YX_CMS_SM,ChannelType=@ChannelType where YX_ID=@YX_ID";
+            SqlCommand cmd = new SqlCommand(sql, Exsql.con);
+            cmd.Parameters.Add(new SqlParameter("@YX_CMS_Name", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters.Add(new SqlParameter("@YX_CMS_Code", System.Data.SqlDbType.Text, 50000));
+            cmd.Parameters.Add(new SqlParameter("@YX_CMS_SM", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.Int));
+            // The id goes in as VarChar, so a non-numeric YX_FX is converted by SQL Server and the
+            // update fails there.
+            cmd.Parameters.Add(new SqlParameter("@YX_ID", System.Data.SqlDbType.VarChar, 50));
 
-        cmd.Parameters[0].Value = t1.Text;
-        cmd.Parameters[1].Value = t4.Text;
-        cmd.Parameters[2].Value = t3.Text;
-        cmd.Parameters[3].Value = DropDownList2.SelectedValue;
-        cmd.Parameters[4].Value = Request["YX_FX"];
-        cmd.ExecuteNonQuery();
-        // Passing ChannelID back keeps the list on the channel being edited.
-        DrabeTra_fc.Show_Msg("操作成功", "YX_Amin_CMS.aspx?YX_FS=Admin&ChannelID=" + Request["ChannelID"] + "");
+            cmd.Parameters[0].Value = t1.Text;
+            cmd.Parameters[1].Value = t4.Text;
+            cmd.Parameters[2].Value = t3.Text;
+            cmd.Parameters[3].Value = DropDownList2.SelectedValue;
+            cmd.Parameters[4].Value = Request["YX_FX"];
+            cmd.ExecuteNonQuery();
+            // Passing ChannelID back keeps the list on the channel being edited.
+            DrabeTra_fc.Show_Msg("操作成功", "YX_Amin_CMS.aspx?YX_FS=Admin&ChannelID=" + Request["ChannelID"] + "");
+        }
+        finally
+        {
+            Exsql.Close();
+        }
     }
    
 
@@ -170,8 +177,13 @@ public partial class Admin_YX_SitModel_YX_Amin_CMS : System.Web.UI.Page
             Exsql.YX_ExecSql(sql);
             Response.Redirect("YX_Amin_CMS.aspx?YX_FS=Admin");
         }
-        catch
+        catch (System.Threading.ThreadAbortException)
         {
+            throw;
+        }
+        catch (Exception ex)
+        {
+            DrabeTra_fc.Show_Msg("操作失败：" + ex.Message);
         }
         finally
         {

@@ -24,10 +24,12 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
         {
             if (GetID == "EditCMS")
             {
+                bindDropdownlist(DropDownList2);
                 Panel1.Visible = false;
                 Panel2.Visible = true;
-                Exsql.Open();
-                string GetSql = "Select* from YX_CMS where YX_ID=" + Convert.ToInt16(GetID) + "";
+                // The record is named by YX_FX, as on the other edit pages; the reader opens and
+                // closes its own connection.
+                string GetSql = "Select* from YX_CMS where YX_ID=" + Convert.ToInt16(Request["YX_FX"]) + "";
                 SqlDataReader Tydr;
                 Tydr = Exsql.Re_dr(GetSql);
                 if (Tydr.Read())
@@ -40,6 +42,7 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
                 Tydr.Close();
                 try
                 {
+                    Exsql.Open();
                     //初始化链接类型
                     string c1;
                     c1 = "select * from YX_PageType";
@@ -130,25 +133,32 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
     protected void Button3_Click(object sender, EventArgs e)
     {
         Exsql.Open();
-        string str1 = "Insert into YX_ModCms (YX_ModCMSName,YX_ModCMSSM,YX_ModCMSCode,YX_TemplateType,ChannelType) values(@YX_ModCMSName,@YX_ModCMSSM,@YX_ModCMSCode,@YX_TemplateType,@ChannelType)";
-        SqlCommand cmd1 = new SqlCommand(str1, Exsql.con);
-        cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSName", System.Data.SqlDbType.VarChar, 100));
-        cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSSM", System.Data.SqlDbType.VarChar, 50));
-        cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSCode", System.Data.SqlDbType.Text, 30000));
-        cmd1.Parameters.Add(new SqlParameter("@YX_TemplateType", System.Data.SqlDbType.SmallInt));
-        cmd1.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.SmallInt));
-        // Values are set by position, so they must follow the order in which the parameters were
-        // added above.
-        cmd1.Parameters[0].Value = t1.Text;
-        cmd1.Parameters[1].Value = t3.Text;
-        cmd1.Parameters[2].Value = t4.Text;
-        cmd1.Parameters[3].Value = Cms.TemplateID();
-        // The selected string is converted to smallint, and "0" files the snippet under no
-        // channel.
-        cmd1.Parameters[4].Value = DropDownList2.SelectedValue;
-        cmd1.ExecuteNonQuery();
-        // The target URL has no ChannelID, so the list returns to the channel-0 snippets.
-        DrabeTra_fc.Show_Msg("操作成功！", "YX_Module.aspx");
+        try
+        {
+            string str1 = "Insert into YX_ModCms (YX_ModCMSName,YX_ModCMSSM,YX_ModCMSCode,YX_TemplateType,ChannelType) values(@YX_ModCMSName,@YX_ModCMSSM,@YX_ModCMSCode,@YX_TemplateType,@ChannelType)";
+            SqlCommand cmd1 = new SqlCommand(str1, Exsql.con);
+            cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSName", System.Data.SqlDbType.VarChar, 100));
+            cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSSM", System.Data.SqlDbType.VarChar, 50));
+            cmd1.Parameters.Add(new SqlParameter("@YX_ModCMSCode", System.Data.SqlDbType.Text, 30000));
+            cmd1.Parameters.Add(new SqlParameter("@YX_TemplateType", System.Data.SqlDbType.SmallInt));
+            cmd1.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.SmallInt));
+            // Values are set by position, so they must follow the order in which the parameters were
+            // added above.
+            cmd1.Parameters[0].Value = t1.Text;
+            cmd1.Parameters[1].Value = t3.Text;
+            cmd1.Parameters[2].Value = t4.Text;
+            cmd1.Parameters[3].Value = Cms.TemplateID();
+            // The selected string is converted to smallint, and "0" files the snippet under no
+            // channel.
+            cmd1.Parameters[4].Value = DropDownList2.SelectedValue;
+            cmd1.ExecuteNonQuery();
+            // The target URL has no ChannelID, so the list returns to the channel-0 snippets.
+            DrabeTra_fc.Show_Msg("操作成功！", "YX_Module.aspx");
+        }
+        finally
+        {
+            Exsql.Close();
+        }
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
@@ -156,8 +166,7 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
         try
         {
             // YX_CH arrives as a comma-separated list of checked IDs, and only integers reach the
-            // IN list. With nothing checked the statement fails, and the catch leaves the page
-            // unchanged.
+            // IN list. With nothing checked the statement fails, and the catch shows the error.
             string Iid = SafeIdList(Request.Form["YX_CH"]);
             string c1 = "";
             c1 = "delete from YX_ModCms where YX_ID in (" + Iid + ")";
@@ -166,8 +175,13 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
             // closes the connection.
             Response.Redirect("YX_Module.aspx");
         }
-        catch
+        catch (System.Threading.ThreadAbortException)
         {
+            throw;
+        }
+        catch (Exception exp)
+        {
+            DrabeTra_fc.Show_Msg("操作失败：" + exp.Message);
         }
         finally
         {

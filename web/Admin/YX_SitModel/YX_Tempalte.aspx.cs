@@ -62,8 +62,8 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
         {
             string Iid = SafeIdList(Request.Form["YX_CH"]);
             string c1 = "";
-            // Response.End stops the page after the message. The abort passes through the empty
-            // catch, and the finally block still closes the connection.
+            // Response.End stops the page after the message. The abort passes through the catches,
+            // and the finally block still closes the connection.
             if (Iid == null || Iid == "")
             {
                 DrabeTra.DrabeTra_fc.Show_Msg("请至少选择一种模板方案！");
@@ -80,9 +80,9 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             }
             else if (DropDownList1.SelectedValue == "2")
             {
-                string A1 = "select YX_Template_SelectedFlag from YX_Template where YX_ID in (" + Iid + ")";
+                string A1 = "select max(YX_Template_SelectedFlag) from YX_Template where YX_ID in (" + Iid + ")";
                 int selectFalag = Convert.ToInt16(Exsql.YX_Execint(A1));
-                // If the check returns 1, the request ends and nothing is deleted.
+                // If any checked set is the current one, the request ends and nothing is deleted.
                 if (selectFalag == 1)
                 {
                     DrabeTra.DrabeTra_fc.Show_Msg("选中状态的模板不能删除！");
@@ -91,7 +91,7 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
                 Exsql.Open();
                 // Rows keyed by YX_TemplateType go before the template row itself. The deletes run
                 // separately with no transaction, so a failure partway leaves the earlier ones
-                // applied, and the empty catch hides it.
+                // applied; the catch shows the error.
                 c1 = "delete from YX_CMSModel where YX_TemplateType in (" + Iid + ")";//先删除给模板定义的CMS模板方案
                 Exsql.YX_ExecSql(c1);
                 c1 = "delete from YX_CMSCSS where YX_TemplateType in (" + Iid + ")";//先删除给模板定义的CSS模板方案
@@ -106,14 +106,19 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             else
             {
                 DrabeTra.DrabeTra_fc.Show_Msg("请选择模版！");
+                return;
             }
             // Reloads the frame named left in the top window so the side menu reflects the change.
-            // This also runs after the "请选择模版" message.
             Response.Write("<script language=javascript>window.top.left.location.reload();</script>");
             DrabeTra.DrabeTra_fc.Show_Msg("操作成功！", "YX_Tempalte.aspx?Flag=Admin");
         }
-        catch
+        catch (System.Threading.ThreadAbortException)
         {
+            throw;
+        }
+        catch (Exception ex)
+        {
+            DrabeTra.DrabeTra_fc.Show_Msg("操作失败：" + ex.Message);
         }
         finally
         {
@@ -177,19 +182,25 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
     protected void Button3_Click(object sender, EventArgs e)
     {
         Exsql.Open();
-        // The selection flag is left out, so the new set gets whatever the column defaults to.
-        // Marking a set active is done from the list.
-        string c1 = "insert into YX_Template (YX_Template_Name,YX_Template_Dir,YX_Template_Desc) values (@YX_Template_Name,@YX_Template_Dir,@YX_Template_Desc)";
-        SqlCommand dms1 = new SqlCommand(c1, Exsql.con);
-        // Each field is sent as varchar(50).
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters[0].Value = t1.Text.ToString();
-        dms1.Parameters[1].Value = t2.Text.ToString();
-        dms1.Parameters[2].Value = t3.Text.ToString();
-        dms1.ExecuteNonQuery();
-        Exsql.Close();
+        try
+        {
+            // The selection flag is left out, so the new set gets whatever the column defaults to.
+            // Marking a set active is done from the list.
+            string c1 = "insert into YX_Template (YX_Template_Name,YX_Template_Dir,YX_Template_Desc) values (@YX_Template_Name,@YX_Template_Dir,@YX_Template_Desc)";
+            SqlCommand dms1 = new SqlCommand(c1, Exsql.con);
+            // Each field is sent as varchar(50).
+            dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
+            dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
+            dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
+            dms1.Parameters[0].Value = t1.Text.ToString();
+            dms1.Parameters[1].Value = t2.Text.ToString();
+            dms1.Parameters[2].Value = t3.Text.ToString();
+            dms1.ExecuteNonQuery();
+        }
+        finally
+        {
+            Exsql.Close();
+        }
         Response.Write("<script language=javascript>window.top.left.location.reload();</script>");
         DrabeTra.DrabeTra_fc.Show_Msg("操作成功！", "YX_Tempalte.aspx?Flag=Admin");
 
