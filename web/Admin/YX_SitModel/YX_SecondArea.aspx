@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Src="YX_SecondArea.aspx.93286ab2.cs" Inherits="Admin_YX_SitModel_YX_SecondArea" %>
+<%@ Page Language="C#" AutoEventWireup="true" Src="YX_SecondArea.aspx.cs" Inherits="Admin_YX_SitModel_YX_SecondArea" %>
 
 <%@ Register Src="../../Controls/YX_CheckLogin.ascx" TagName="YX_CheckLogin" TagPrefix="uc1" %>
 <%@ Register Src="../../Controls/Admin_Btm.ascx" TagName="Admin_Btm" TagPrefix="uc2" %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Src="YX_SendMail.aspx.93286ab2.cs" Inherits="Admin_YX_SitModel_YX_SendMail" %>
+<%@ Page Language="C#" AutoEventWireup="true" Src="YX_SendMail.aspx.cs" Inherits="Admin_YX_SitModel_YX_SendMail" %>
 
 <%@ Register Src="../../Controls/YX_CheckLogin.ascx" TagName="YX_CheckLogin" TagPrefix="uc1" %>
 <%@ Register Src="../../Controls/Admin_Btm.ascx" TagName="Admin_Btm" TagPrefix="uc2" %>
