@@ -173,7 +173,6 @@ public class Admin_YX_SitModel_DAOTempalte : System.Web.UI.Page
                 Ttsql.Open();
                 cmsmodelcmd.ExecuteNonQuery();
                 Ttsql.Close();
-                cmsmodelcmd = null;
             }
             //to css
             ExecStr = "select * from YX_CMSCSS where YX_TemplateType in (" + sqlclass + ")";

@@ -186,8 +186,8 @@ public partial class Admin_YX_SitModel_YX_Admin_SitModel : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         string sql;
-        string YX_CMSModelName = YX_fcname.Text.ToString();
-        string YX_CMSType = DropDownList2.SelectedValue.ToString();
+        string YX_CMSModelName = YX_fcname.Text;
+        string YX_CMSType = DropDownList2.SelectedValue;
         string YX_CMSSM = TextBox2.Text;
         string YX_CMSContent = content1.Value;
         try

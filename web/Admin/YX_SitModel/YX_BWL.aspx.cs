@@ -40,7 +40,7 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
             // Replaces the whole file (append is false) using the system ANSI code page, the same
             // encoding the reader uses, so the text round-trips.
             System.IO.StreamWriter myStreamWrite = new System.IO.StreamWriter(
-                HttpContext.Current.Server.MapPath("..\\..\\ServerTXT\\" + filename + "").ToString(),
+                HttpContext.Current.Server.MapPath("..\\..\\ServerTXT\\" + filename + ""),
                 false, System.Text.Encoding.Default);
             myStreamWrite.Write(WriteWord);
             myStreamWrite.Close();
@@ -62,10 +62,10 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
     public string ReaderFileData(string FilePathName)
     {
         // FileMode.Open throws if the file is missing, and nothing here catches it.
-        FileStream Stream = new FileStream(HttpContext.Current.Server.MapPath("..\\..\\ServerTXT\\" + filename + "").ToString(), FileMode.Open, FileAccess.Read);
+        FileStream Stream = new FileStream(HttpContext.Current.Server.MapPath("..\\..\\ServerTXT\\" + filename + ""), FileMode.Open, FileAccess.Read);
      
         StreamReader WorldFileInfo = new System.IO.StreamReader(Stream, System.Text.Encoding.Default);
-        string Word = WorldFileInfo.ReadToEnd().ToString();
+        string Word = WorldFileInfo.ReadToEnd();
         WorldFileInfo.Close();
         Stream.Close();
         return Word;
@@ -91,7 +91,7 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        ReWriteReadinnerText(filename, TextBox1.Text.ToString());
+        ReWriteReadinnerText(filename, TextBox1.Text);
         // Reloads from disk so the box shows what was actually stored. After a failed write, which
         // is reported, that is the old text.
         TextBox1.Text = ReaderFileData(filename);

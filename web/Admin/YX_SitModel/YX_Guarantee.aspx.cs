@@ -270,7 +270,7 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
         //上一页
         if (!pds.IsFirstPage)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(currentpage) - 1) + "&falg=" + Request["falg"];
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (currentpage - 1) + "&falg=" + Request["falg"];
         }
 
         //第一页
@@ -279,7 +279,7 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
         //下一页
         if (!pds.IsLastPage)
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(currentpage) + 1) + "&falg=" + Request["falg"];
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (currentpage + 1) + "&falg=" + Request["falg"];
         }
 
         //最后一页
@@ -348,7 +348,7 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
         //上一页
         if (!pds.IsFirstPage)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(currentpage) - 1) + "&falg=" + Request["falg"];
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (currentpage - 1) + "&falg=" + Request["falg"];
         }
 
         //第一页
@@ -357,7 +357,7 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
         //下一页
         if (!pds.IsLastPage)
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(currentpage) + 1) + "&falg=" + Request["falg"];
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (currentpage + 1) + "&falg=" + Request["falg"];
         }
 
         //最后一页

@@ -149,7 +149,7 @@ using ChangeHope;
             {
                 FileStream fs = new FileStream(TextFilePath(filename), FileMode.Open, FileAccess.ReadWrite);
                 StreamReader sr = new StreamReader(fs, System.Text.Encoding.Default);
-                String Str = sr.ReadToEnd().ToString();
+                String Str = sr.ReadToEnd();
                 Str += WriteWord;
                 StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
                 sw.Write(WriteWord);
@@ -193,7 +193,7 @@ using ChangeHope;
                 FileStream fs = new FileStream(TextFilePath(filename), FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs, System.Text.Encoding.Default);
                 //写在客户端
-                r = sr.ReadToEnd().ToString();
+                r = sr.ReadToEnd();
                 sr.Close();
                 fs.Close();
             }
@@ -268,12 +268,12 @@ using ChangeHope;
             Label2.Text = "共有" + objpds.DataSourceCount + "条记录　" + objpds.PageSize + "/页";
             if (!objpds.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (Convert.ToInt32(page) - 1);
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (page - 1);
             }
             start.NavigateUrl = Request.CurrentExecutionFilePath +"?Falg=views&iPage=1";
             if (!objpds.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (Convert.ToInt32(page) + 1);
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (page + 1);
 
             }
              max.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + objpds.PageCount;
@@ -310,12 +310,12 @@ using ChangeHope;
             Label2.Text = "共有" + objpds1.DataSourceCount + "条记录　" + objpds1.PageSize + "/页";
             if (!objpds1.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (Convert.ToInt32(page1) - 1);
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + (page1 - 1);
             }
             start.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=1";
             if (!objpds1.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (Convert.ToInt32(page1) + 1);
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&ipage=" + (page1 + 1);
 
             }
             max.NavigateUrl = Request.CurrentExecutionFilePath + "?Falg=views&iPage=" + objpds1.PageCount;
@@ -370,15 +370,15 @@ using ChangeHope;
 
                 yxadmin = ProductCMS.Decrypt(yxadmin);
                
-                if (TextBox2.Text.Trim().ToString() != null && TextBox2.Text.Trim().ToString() != "")
+                if (TextBox2.Text.Trim() != null && TextBox2.Text.Trim() != "")
                 {
-                    filename = yxadmin + "send" + DropDownList1.SelectedValue.ToString() + ".txt";
-                    context = yxadmin + "：\n" + TextBox2.Text.Trim().ToString() + "\n" + DateTime.Now;
+                    filename = yxadmin + "send" + DropDownList1.SelectedValue + ".txt";
+                    context = yxadmin + "：\n" + TextBox2.Text.Trim() + "\n" + DateTime.Now;
                     
                     CreateNewText(filename, context);
-                    filename = DropDownList1.SelectedValue.ToString() + "rel" + yxadmin+ ".txt";
+                    filename = DropDownList1.SelectedValue + "rel" + yxadmin+ ".txt";
                     CreateNewText(filename, context);
-                    sql = "Insert into YX_LeaveMS (yx_senduser,yx_reluser,yx_start)values('" + SqlText(yxadmin) + "','" + SqlText(DropDownList1.SelectedValue.ToString()) + "',1)";
+                    sql = "Insert into YX_LeaveMS (yx_senduser,yx_reluser,yx_start)values('" + SqlText(yxadmin) + "','" + SqlText(DropDownList1.SelectedValue) + "',1)";
                     Exc_sql.YX_ExecSql(sql);
 
                     ChangeHope_fc.Show_Msg("发送成功", "YX_Leavemessage.aspx?Falg=views");
@@ -394,30 +394,30 @@ using ChangeHope;
                 yxadmin = Request.Cookies["adminlogin"]["yx_admin"];
 
                 yxadmin = ProductCMS.Decrypt(yxadmin);
-                if (TextBox14.Text.Trim().ToString() != null && TextBox14.Text.Trim().ToString() != "")
+                if (TextBox14.Text.Trim() != null && TextBox14.Text.Trim() != "")
                 {
                     string admin = "";
-                    admin = Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text.ToString()) + "'").ToString();
+                    admin = Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text) + "'").ToString();
                     if (Exc_sql.YX_Execint("select * from YX_LeaveMS where yx_senduser='" + SqlText(yxadmin) + "' and yx_reluser='" + SqlText(admin) + "'") != 0)
                     {
                         //yxadmin是发送者
-                        context = "\n" + yxadmin + "：\n" + TextBox14.Text.Trim().ToString() + "\n" + DateTime.Now;
-                        filename = yxadmin + "send" + Label3.Text.ToString() + ".txt";
+                        context = "\n" + yxadmin + "：\n" + TextBox14.Text.Trim() + "\n" + DateTime.Now;
+                        filename = yxadmin + "send" + Label3.Text + ".txt";
                         ReWriteReadinnerText(filename, context);
-                        filename = Label3.Text.ToString() + "rel" + yxadmin + ".txt";
+                        filename = Label3.Text + "rel" + yxadmin + ".txt";
                         ReWriteReadinnerText(filename, context);
-                        sql = "update YX_LeaveMS set yx_start=0 where yx_senduser='" + SqlText(yxadmin) + "' and yx_reluser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text.ToString()) + "'").ToString()) + "'";
+                        sql = "update YX_LeaveMS set yx_start=0 where yx_senduser='" + SqlText(yxadmin) + "' and yx_reluser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text) + "'").ToString()) + "'";
                         Exc_sql.YX_ExecSql(sql);
                     }
-                    else if (Exc_sql.YX_Execint("select * from YX_LeaveMS where yx_senduser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text.ToString()) + "'").ToString()) + "' and yx_reluser='" + SqlText(yxadmin) + "'") != 0)
+                    else if (Exc_sql.YX_Execint("select * from YX_LeaveMS where yx_senduser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text) + "'").ToString()) + "' and yx_reluser='" + SqlText(yxadmin) + "'") != 0)
                     {
                         //如果yxadmin是接收者
-                        context = "\n" + yxadmin + "：\n" + TextBox14.Text.Trim().ToString() + "\n" + DateTime.Now;
-                        filename = Label3.Text.ToString() + "send" + yxadmin  + ".txt";
+                        context = "\n" + yxadmin + "：\n" + TextBox14.Text.Trim() + "\n" + DateTime.Now;
+                        filename = Label3.Text + "send" + yxadmin  + ".txt";
                         ReWriteReadinnerText(filename, context);
-                        filename = yxadmin + "rel" + Label3.Text.ToString() + ".txt";
+                        filename = yxadmin + "rel" + Label3.Text + ".txt";
                         ReWriteReadinnerText(filename, context);
-                        sql = "update YX_LeaveMS set yx_start=0 where yx_senduser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text.ToString()) + "'").ToString()) + "' and yx_reluser='" + SqlText(yxadmin) + "'";
+                        sql = "update YX_LeaveMS set yx_start=0 where yx_senduser='" + SqlText(Exc_sql.YX_GetObj("select yx_adminuser from YX_Manage where  yx_adminuser = '" + SqlText(Label3.Text) + "'").ToString()) + "' and yx_reluser='" + SqlText(yxadmin) + "'";
                         Exc_sql.YX_ExecSql(sql);
                     }
                     ChangeHope_fc.Show_Msg("回复成功", "YX_Leavemessage.aspx?Falg=views");

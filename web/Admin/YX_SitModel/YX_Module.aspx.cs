@@ -36,7 +36,6 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
                 {
                     t1.Text = Tydr["YX_CMS_Name"].ToString();
                     t3.Text = Tydr["YX_CMS_SM"].ToString();
-                    Tydr["YX_CMS_Type"].ToString();
                     t4.Text = Tydr["YX_CMS_Code"].ToString();
                 }
                 Tydr.Close();

@@ -379,16 +379,16 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         // PagedDataSource counts pages from zero while the links and labels count from one.
         objPds.CurrentPageIndex = iPageIndex - 1;
         this.Label1.Text = "当前：" + iPageIndex.ToString() + "/" + objPds.PageCount + "页";
-        this.Label2.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
+        this.Label2.Text = "共有   " + objPds.DataSourceCount + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(iPageIndex) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (iPageIndex - 1);
         }
         this.start.NavigateUrl = this.Request.CurrentExecutionFilePath + "?iPage=1";
         if (objPds.IsLastPage == false)
         {
             // Request lookups in ASP.NET ignore case, so ipage here reads back as iPage.
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(iPageIndex) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (iPageIndex + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objPds.PageCount;
         // The page dropdown gets one entry per page, numbered 1 through PageCount.
@@ -424,15 +424,15 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         }
         objPds.CurrentPageIndex = iPageIndex - 1;
         this.Label3.Text = "当前：" + iPageIndex.ToString() + "/" + objPds.PageCount + "页";
-        this.Label4.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
+        this.Label4.Text = "共有   " + objPds.DataSourceCount + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (Convert.ToInt32(iPageIndex) - 1);
+            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (iPageIndex - 1);
         }
         this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=1";
         if (objPds.IsLastPage == false)
         {
-            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (Convert.ToInt32(iPageIndex) + 1);
+            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (iPageIndex + 1);
         }
         maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + objPds.PageCount;
         for (int i = 1; i < objPds.PageCount + 1; i++)
@@ -468,15 +468,15 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         }
         objPds.CurrentPageIndex = iPageIndex - 1;
         this.Label1.Text = "当前：" + iPageIndex.ToString() + "/" + objPds.PageCount + "页";
-        this.Label2.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
+        this.Label2.Text = "共有   " + objPds.DataSourceCount + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(iPageIndex) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (iPageIndex - 1);
         }
         this.start.NavigateUrl = this.Request.CurrentExecutionFilePath + "?iPage=1";
         if (objPds.IsLastPage == false)
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(iPageIndex) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (iPageIndex + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objPds.PageCount;
         if (!IsPostBack)
@@ -537,15 +537,15 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         }
         objPds.CurrentPageIndex = iPageIndex - 1;
         this.Label3.Text = "当前：" + iPageIndex.ToString() + "/" + objPds.PageCount + "页";
-        this.Label4.Text = "共有   " + Convert.ToString(objPds.DataSourceCount) + "   记录　" + objPds.PageSize + "/页";
+        this.Label4.Text = "共有   " + objPds.DataSourceCount + "   记录　" + objPds.PageSize + "/页";
         if (objPds.IsFirstPage == false)
         {
-            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (Convert.ToInt32(iPageIndex) - 1);
+            prevs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + (iPageIndex - 1);
         }
         this.starts.NavigateUrl = this.Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=1";
         if (objPds.IsLastPage == false)
         {
-            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (Convert.ToInt32(iPageIndex) + 1);
+            nexts.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&ipages=" + (iPageIndex + 1);
         }
         maxs.NavigateUrl = Request.CurrentExecutionFilePath + "?falg=check&Stat=" + Request["Stat"] + "&iPages=" + objPds.PageCount;
         if (!IsPostBack)
@@ -612,12 +612,12 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             Exc_sql.Open();
             // The length passed is the trimmed length itself, so truncation never shortens the
             // name here.
-            name = ClearInputString(YX_Dl.Text.Trim().ToString(), YX_Dl.Text.Trim().ToString().Length);
+            name = ClearInputString(YX_Dl.Text.Trim(), YX_Dl.Text.Trim().Length);
             // Parsing and reformatting the price keeps only a number in the statement. For
             // example, "12.50" becomes "12.5".
-            money = Convert.ToDouble(YX_Je.Text.Trim().ToString()).ToString();
-            xuehao = Convert.ToInt32(Text_sx.Text.Trim().ToString());
-            num = Convert.ToInt32(Text_num.Text.Trim().ToString());
+            money = Convert.ToDouble(YX_Je.Text.Trim()).ToString();
+            xuehao = Convert.ToInt32(Text_sx.Text.Trim());
+            num = Convert.ToInt32(Text_num.Text.Trim());
             // YX_Ordinal must be unique across tiers, so a priority already in use is refused.
             sql = "select count(0) from YX_Store where YX_Ordinal=" + xuehao + "";
             if (Exc_sql.YX_Execint(sql) == 0)
@@ -645,10 +645,10 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                 DrabeTra.DrabeTra_fc.Show_Msg("操作失败");
                 return;
             }
-            name = ClearInputString(Text_dls.Text.Trim().ToString(), Text_dls.Text.Trim().ToString().Length);
-            money = Convert.ToDouble(Text_Jes.Text.Trim().ToString()).ToString();
-            xuehao = Convert.ToInt32(Text_sxs.Text.Trim().ToString());
-            num = Convert.ToInt32(Text_nums.Text.Trim().ToString());
+            name = ClearInputString(Text_dls.Text.Trim(), Text_dls.Text.Trim().Length);
+            money = Convert.ToDouble(Text_Jes.Text.Trim()).ToString();
+            xuehao = Convert.ToInt32(Text_sxs.Text.Trim());
+            num = Convert.ToInt32(Text_nums.Text.Trim());
             sql = "select YX_Ordinal from YX_Store where yx_id=" + id + "";
             // When the priority is unchanged the row is updated directly, without the uniqueness
             // check, which would find the row itself.

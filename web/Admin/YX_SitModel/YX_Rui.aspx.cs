@@ -101,7 +101,7 @@ private int id;
 							// The new order number and net amount are saved before the payment
 							// link opens, so the order row holds the same values that the link
 							// sends.
-							sql = "update yx_rui set yx_orderid='"+YX_flag+"',yx_rui="+Convert.ToDouble(yx_rmb).ToString("0.00")+" where yx_id="+id+"";
+							sql = "update yx_rui set yx_orderid='"+YX_flag+"',yx_rui="+yx_rmb.ToString("0.00")+" where yx_id="+id+"";
 							Exc_sql.YX_ExecSql(sql);
 							//更新定单信息表。
 							sql = "select yx_hankuser,yx_hankxx from YX_Onlinepayment where yx_id=2";	
@@ -115,7 +115,7 @@ private int id;
 							string urlstr;
 							// The amount is sent with two decimals in CNY, and falg=rui marks the
 							// payment as a recharge for the receive page.
-							urlstr = "" + db.System_Http() + "payonline/chinabank/Send.aspx?v_mid=" + partner + "&v_oid=" + YX_flag + "&v_amount=" + Convert.ToDouble(yx_rmb).ToString("0.00") + "&v_moneytype=CNY&v_url=" + db.System_Http() + "payonline/chinabank/Receive.asp&v_md5info=" + v_md5info + "&falg=rui&userid=" + System.Web.HttpUtility.UrlEncode(System.Web.HttpContext.Current.Request["userid"]) + "";
+							urlstr = "" + db.System_Http() + "payonline/chinabank/Send.aspx?v_mid=" + partner + "&v_oid=" + YX_flag + "&v_amount=" + yx_rmb.ToString("0.00") + "&v_moneytype=CNY&v_url=" + db.System_Http() + "payonline/chinabank/Receive.asp&v_md5info=" + v_md5info + "&falg=rui&userid=" + System.Web.HttpUtility.UrlEncode(System.Web.HttpContext.Current.Request["userid"]) + "";
 							// The URL is escaped for JavaScript so that quotes in userid or the
 							// settings cannot close the script string.
 							Response.Write("<script language=javascript>window.open('"+System.Web.HttpUtility.JavaScriptStringEncode(urlstr)+"','_blank');</script>");
@@ -236,12 +236,12 @@ private int id;
 			Label2.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
 			//绑定超连接
 			if (!pds.IsFirstPage)
-				prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(curpage) - 1) + "&Stat=" + Request["Stat"];
+				prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (curpage - 1) + "&Stat=" + Request["Stat"];
 			start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + 1 + "&Stat=" + Request["Stat"];
 			// The next link uses "ipage" in lower case; the lookup through Request[] ignores case,
 			// so it still works.
 			if (!pds.IsLastPage)
-				next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(curpage) + 1) + "&Stat=" + Request["Stat"];
+				next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (curpage + 1) + "&Stat=" + Request["Stat"];
 			max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + pds.PageCount + "&Stat=" + Request["Stat"];
 			//绑定DrapDownList
 			if (!IsPostBack)
@@ -295,10 +295,10 @@ private int id;
 			Label2.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
 			//绑定超连接
 			if (!pds.IsFirstPage)
-				prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(curpage) - 1) + "&Stat=" + Request["Stat"];
+				prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (curpage - 1) + "&Stat=" + Request["Stat"];
 			start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + 1 + "&Stat=" + Request["Stat"];
 			if (!pds.IsLastPage)
-				next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(curpage) + 1) + "&Stat=" + Request["Stat"];
+				next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (curpage + 1) + "&Stat=" + Request["Stat"];
 			max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + pds.PageCount + "&Stat=" + Request["Stat"];
 			//绑定DrapDownList
 			if (!IsPostBack)

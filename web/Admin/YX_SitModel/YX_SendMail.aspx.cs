@@ -128,12 +128,12 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 			Label2.Text = "共有   "+pds.DataSourceCount+"   记录　"+pds.PageSize+"/页";
 			//绑定超连接
 			if(!pds.IsFirstPage)
-				prev.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+(Convert.ToInt32(curpage)-1)+"&YX_flag="+flag+"&type=select";
+				prev.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+(curpage-1)+"&YX_flag="+flag+"&type=select";
 			// The links carry the page only as a query string, so following one is a fresh GET and
 			// runs Page_Load again, not a postback.
 			start.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+1+"&YX_flag="+flag+"&type=select";
 			if(!pds.IsLastPage)
-				next.NavigateUrl=Request.CurrentExecutionFilePath+"?ipage="+(Convert.ToInt32(curpage)+1)+"&YX_flag="+flag+"&type=select";
+				next.NavigateUrl=Request.CurrentExecutionFilePath+"?ipage="+(curpage+1)+"&YX_flag="+flag+"&type=select";
 			max.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+pds.PageCount+"&YX_flag="+flag+"&type=select";
 			//绑定DrapDownList
 			if(!IsPostBack)
@@ -172,10 +172,10 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 			Label2.Text = "共有   "+pds.DataSourceCount+"   记录　"+pds.PageSize+"/页";
 			//绑定超连接
 			if(!pds.IsFirstPage)
-				prev.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+(Convert.ToInt32(curpage)-1)+"&YX_flag="+flag+"&type=select";
+				prev.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+(curpage-1)+"&YX_flag="+flag+"&type=select";
 			start.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+1+"&YX_flag="+flag+"&type=select";
 			if(!pds.IsLastPage)
-				next.NavigateUrl=Request.CurrentExecutionFilePath+"?ipage="+(Convert.ToInt32(curpage)+1)+"&YX_flag="+flag+"&type=select";
+				next.NavigateUrl=Request.CurrentExecutionFilePath+"?ipage="+(curpage+1)+"&YX_flag="+flag+"&type=select";
 			max.NavigateUrl=Request.CurrentExecutionFilePath+"?iPage="+pds.PageCount+"&YX_flag="+flag+"&type=select";
 			//绑定DrapDownList
 			if(!IsPostBack)
@@ -201,10 +201,9 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 				DrabeTra.DrabeTra_fc.Show_Msg("请选择订阅邮箱!");
 				return;
 			}
-            	String yPath=id;
                 // The array is sized by the count of posted ids, and the addresses found overwrite
                 // it in reader order; it is then cut to the addresses found.
-                string[] names = yPath.Split( ',');
+                string[] names = id.Split(',');
 				//存值到names[];
 				sql = "select yx_mail from YX_Mailsubscribe where yx_id in ("+SafeIdList(id)+")";
 				SqlDataReader dr = Exc_sql.Re_dr(sql);//取出所有订阅email
@@ -224,10 +223,10 @@ public class Admin_YX_SitModel_YX_SendMail : global::System.Web.UI.Page, global:
 				DrabeTra.DrabeTra_fc.Show_Msg("邮件内容填写完整!");
 				return;
 			}
-			string mail = TextBox1.Text.Trim().ToString();// 发送哪个邮箱
-			string aname = TextBox3.Text.Trim().ToString();// 发送人
-			string subject = TextBox4.Text.Trim().ToString();//邮件主题
-			string body = TextBox5.Text.Trim().ToString();//正文	
+			string mail = TextBox1.Text.Trim();// 发送哪个邮箱
+			string aname = TextBox3.Text.Trim();// 发送人
+			string subject = TextBox4.Text.Trim();//邮件主题
+			string body = TextBox5.Text.Trim();//正文	
 			string content = "";
 			// The ten rows with the highest yx_id count as the newest products.
 			sql = "select top 10  yx_id,yx_productname from YX_Product order by yx_id desc";

@@ -108,7 +108,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
              YX_sj = pro.addsj;
              YX_Proyxq = pro.YXProyxq;
              DateTime dt1 = Convert.ToDateTime(YX_sj);
-             DateTime dt2 = dt1.AddDays((double)YX_Proyxq);
+             DateTime dt2 = dt1.AddDays(YX_Proyxq);
 
              DateTime curdt = System.DateTime.Now;
              TimeSpan ts = dt2.Subtract(curdt);
@@ -249,8 +249,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
                     SqlDataReader dr = exsql.Re_dr(sql);
                     yx_userqq = "";
                     string strj = "";
-                    int cjshu = 0;
-                    cjshu = 1;
+                    int cjshu = 1;
                     while (dr.Read())
                     {
 
@@ -431,7 +430,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
                 }
             }
             finally { drShop.Close(); }
-            string sqlStore = ((object)exsql.YX_GetObj("select YX_Name from YX_Store where yx_id=" + sqlIco + "")).ToString();
+            string sqlStore = exsql.YX_GetObj("select YX_Name from YX_Store where yx_id=" + sqlIco + "").ToString();
             strStore = "<font color=#FA7400>" + sqlStore + "</font>";
             if (sqldj == 1)
             {
@@ -625,8 +624,8 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             if (Request["url"] != null && Request["url"] != "" && Request["name"] != null && Request["name"] != "")
             {
                 sb.Replace("{$Hope_pals$}", "&nbsp;&nbsp;标记名称：");
-                sb.Replace("{$Hope_pal$}", HttpUtility.HtmlAttributeEncode(Request["url"].ToString()));
-                sb.Replace("{$Hope_palname$}", HttpUtility.HtmlEncode(Request["name"].ToString()));
+                sb.Replace("{$Hope_pal$}", HttpUtility.HtmlAttributeEncode(Request["url"]));
+                sb.Replace("{$Hope_palname$}", HttpUtility.HtmlEncode(Request["name"]));
             }
             else
             {
@@ -638,7 +637,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             sb.Replace("{$Hope_ShopUser$}", exsql.YX_GetObj("select yx_user from yx_userinfo where yx_userid=(select yx_userid from yx_product where yx_id=" + id + ")").ToString());
             sb.Replace("{$Hope_classid$}", exsql.YX_GetObj("select YX_Class from yx_product where yx_id=" + id + "").ToString());
             sb.Replace("{$Hope_yx_zffs$}", yx_zffs.ToString());
-            sb.Replace("{$Hope_proskin$}", proskin.ToString());
+            sb.Replace("{$Hope_proskin$}", proskin);
             if (sr == 0)
             {
                 sb.Replace("{$Hope_Votes$}", votesb.ToString());
@@ -666,7 +665,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             sb.Replace("{$YX_struserinfo$}", struserinfo);
             sb.Replace("{$YX_viewnum$}", YXviewnum.ToString());
             sb.Replace("{$YX_bx$}", strbx.ToString());
-            sb.Replace("{$YX_area$}", strsf.ToString());
+            sb.Replace("{$YX_area$}", strsf);
             sb.Replace("{$YX_xxqk$}", "" + xxqk + "");
             sb.Replace("{$YX_strgmfspic$}", strgmfspic);
             sb.Replace("{$YX_Proyfdyf$}", stryfdyf);
@@ -707,7 +706,7 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             {
                 tgstr = "";
             }
-            sb.Replace("{$yx_tgsl$}", tgstr.ToString());
+            sb.Replace("{$yx_tgsl$}", tgstr);
             sb.Replace("{$Hope_Skin$}", Cms_Article.SitSkinName());
 
             Paths = Server.MapPath("~") + "\\shops\\ShowProduct_" + id + ".html";
@@ -745,8 +744,8 @@ public string defaultskin()
     {
         try
         {
-            startid = Convert.ToInt32(TextBox1.Text.Trim().ToString());
-            endid = Convert.ToInt32(TextBox2.Text.Trim().ToString());
+            startid = Convert.ToInt32(TextBox1.Text.Trim());
+            endid = Convert.ToInt32(TextBox2.Text.Trim());
         }
         catch (Exception exp)
         {

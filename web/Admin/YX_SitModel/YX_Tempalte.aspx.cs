@@ -81,7 +81,7 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             else if (DropDownList1.SelectedValue == "2")
             {
                 string A1 = "select max(YX_Template_SelectedFlag) from YX_Template where YX_ID in (" + Iid + ")";
-                int selectFalag = Convert.ToInt16(Exsql.YX_Execint(A1));
+                int selectFalag = Exsql.YX_Execint(A1);
                 // If any checked set is the current one, the request ends and nothing is deleted.
                 if (selectFalag == 1)
                 {
@@ -192,9 +192,9 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
             dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
             dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
-            dms1.Parameters[0].Value = t1.Text.ToString();
-            dms1.Parameters[1].Value = t2.Text.ToString();
-            dms1.Parameters[2].Value = t3.Text.ToString();
+            dms1.Parameters[0].Value = t1.Text;
+            dms1.Parameters[1].Value = t2.Text;
+            dms1.Parameters[2].Value = t3.Text;
             dms1.ExecuteNonQuery();
         }
         finally
@@ -214,9 +214,9 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
         dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
         dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
         dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters[0].Value = et1.Text.ToString();
-        dms1.Parameters[1].Value = et2.Text.ToString();
-        dms1.Parameters[2].Value = et3.Text.ToString();
+        dms1.Parameters[0].Value = et1.Text;
+        dms1.Parameters[1].Value = et2.Text;
+        dms1.Parameters[2].Value = et3.Text;
         dms1.ExecuteNonQuery();
         Exsql.Close();
         Response.Write("<script language=javascript>window.top.left.location.reload();</script>");

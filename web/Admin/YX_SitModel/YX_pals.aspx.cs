@@ -99,7 +99,7 @@ public partial class Admin_YX_SitModel_YX_pals : System.Web.UI.Page
         Label2.Text = "共有" + objpage.DataSourceCount + "条记录　" + objpage.PageSize + "/页";
         if (!objpage.IsFirstPage)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + Convert.ToInt32(Curpage - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Curpage - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1";
 
@@ -107,7 +107,7 @@ public partial class Admin_YX_SitModel_YX_pals : System.Web.UI.Page
         {
             // This link uses "ipage"; the lookup still finds it because query-string keys are
             // case-insensitive.
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + Convert.ToInt32(Curpage + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Curpage + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objpage.PageCount;
         // The page drop-down is filled only on the first request; filling it on postback too would
@@ -150,13 +150,13 @@ public partial class Admin_YX_SitModel_YX_pals : System.Web.UI.Page
         Label2.Text = "共有" + objpage.DataSourceCount + "条记录　" + objpage.PageSize + "/页";
         if (!objpage.IsFirstPage)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + Convert.ToInt32(Curpage - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Curpage - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1";
 
         if (!objpage.IsLastPage)
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + Convert.ToInt32(Curpage + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Curpage + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + objpage.PageCount;
         if (!IsPostBack)
@@ -185,7 +185,7 @@ public partial class Admin_YX_SitModel_YX_pals : System.Web.UI.Page
         // present, non-empty YX_CH reaches the delete.
         if (Request["YX_CH"] != "" & Request["YX_CH"] != null)
         {
-            sql = "delete from YX_Mark where yx_id in(" + IdList(Request["YX_CH"].ToString()) + ")";
+            sql = "delete from YX_Mark where yx_id in(" + IdList(Request["YX_CH"]) + ")";
         
             Exc_sql.Executesql(sql);
             bind();
