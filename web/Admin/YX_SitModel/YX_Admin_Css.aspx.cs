@@ -75,14 +75,14 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
         {
             Exsql.Close();
         }
-        string FList = "";
-        string fliesall = "";
+        string filepath = "";
+        string filename = "";
         try
         {
-            fliesall = TextBox1.Text;
-            FList = Server.MapPath("~") + @"\" + Cms.SkinName() + @"\" + fliesall + ".css";
+            filename = TextBox1.Text;
+            filepath = Server.MapPath("~") + @"\" + Cms.SkinName() + @"\" + filename + ".css";
             DirectoryInfo d = new DirectoryInfo(Server.MapPath("~") + Cms.SkinName() + @"\");
-            if (!IsInFolder(FList, d.FullName))
+            if (!IsInFolder(filepath, d.FullName))
             {
                 throw new ArgumentException("文件名无效");
             }
@@ -90,7 +90,7 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
             {
                 d.Create();
             }
-            StreamWriter sw = new StreamWriter(FList, false, System.Text.Encoding.Default);
+            StreamWriter sw = new StreamWriter(filepath, false, System.Text.Encoding.Default);
             sw.Write(TextBox4.Text);
             sw.Flush();
             sw.Close();
@@ -145,14 +145,14 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
         {
             Exsql.Close();
         }
-        string FList = "";
-        string fliesall = "";
+        string filepath = "";
+        string filename = "";
         try
         {
-            fliesall = TextBox2.Text;
-            FList = Server.MapPath("~") + Cms.SkinName() + @"\" + fliesall + ".css";
+            filename = TextBox2.Text;
+            filepath = Server.MapPath("~") + Cms.SkinName() + @"\" + filename + ".css";
             DirectoryInfo d = new DirectoryInfo(Server.MapPath("~") + Cms.SkinName() + @"\");
-            if (!IsInFolder(FList, d.FullName))
+            if (!IsInFolder(filepath, d.FullName))
             {
                 throw new ArgumentException("文件名无效");
             }
@@ -160,7 +160,7 @@ public partial class Admin_YX_SitModel_YX_Admin_Css : System.Web.UI.Page
             {
                 d.Create();
             }
-            StreamWriter sw = new StreamWriter(FList, false, System.Text.Encoding.Default);
+            StreamWriter sw = new StreamWriter(filepath, false, System.Text.Encoding.Default);
             sw.Write(TextBox3.Text);
             sw.Flush();
             sw.Close();

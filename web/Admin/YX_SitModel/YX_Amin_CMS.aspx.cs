@@ -21,7 +21,7 @@ public partial class Admin_YX_SitModel_YX_Amin_CMS : System.Web.UI.Page
       
 
         YX_FS = Request["YX_FS"];
-        int ss = 0;
+        int ChannelID = 0;
      
 
         if (!IsPostBack)
@@ -48,14 +48,14 @@ public partial class Admin_YX_SitModel_YX_Amin_CMS : System.Web.UI.Page
                     t3.Text = dr["YX_CMS_SM"].ToString();
                     t4.Text = dr["YX_CMS_Code"].ToString();
                     // ChannelType picks the preselected channel; 0 means no channel.
-                    ss = Convert.ToInt16(dr["ChannelType"]);
+                    ChannelID = Convert.ToInt16(dr["ChannelType"]);
 
                 }
                 dr.Close();
                 
                 try
                 {
-                    bindDropdownlist(DropDownList2, ss);
+                    bindDropdownlist(DropDownList2, ChannelID);
                 }
                 catch
                 {

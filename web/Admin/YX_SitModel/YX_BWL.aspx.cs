@@ -64,9 +64,9 @@ public partial class Admin_YX_SitModel_YX_BWL : System.Web.UI.Page
         // FileMode.Open throws if the file is missing, and nothing here catches it.
         FileStream Stream = new FileStream(HttpContext.Current.Server.MapPath("..\\..\\ServerTXT\\" + filename + ""), FileMode.Open, FileAccess.Read);
      
-        StreamReader WorldFileInfo = new System.IO.StreamReader(Stream, System.Text.Encoding.Default);
-        string Word = WorldFileInfo.ReadToEnd();
-        WorldFileInfo.Close();
+        StreamReader sr = new System.IO.StreamReader(Stream, System.Text.Encoding.Default);
+        string Word = sr.ReadToEnd();
+        sr.Close();
         Stream.Close();
         return Word;
     }

@@ -53,17 +53,17 @@ public partial class Admin_YX_SitModel_YX_Edit_Module : System.Web.UI.Page
         try
         {
             string myquery = "Update YX_ModCms set YX_ModCMSName=@YX_ModCMSName,YX_ModCMSSM=@YX_ModCMSSM,YX_ModCMSCode=@YX_ModCMSCode,ChannelType=@ChannelType where YX_ID=" + Convert.ToInt16(Request["YX_FS"]) + "";
-            SqlCommand ds = new SqlCommand(myquery, Exsql.con);
-            ds.Parameters.Add(new SqlParameter("@YX_ModCMSName", System.Data.SqlDbType.VarChar, 100));
-            ds.Parameters.Add(new SqlParameter("@YX_ModCMSSM", System.Data.SqlDbType.VarChar, 50));
-            ds.Parameters.Add(new SqlParameter("@YX_ModCMSCode", System.Data.SqlDbType.Text));
-            ds.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.SmallInt));
-            ds.Parameters["@YX_ModCMSName"].Value = t1.Text;
-            ds.Parameters["@YX_ModCMSSM"].Value = t3.Text;
-            ds.Parameters["@YX_ModCMSCode"].Value = t4.Text;
+            SqlCommand cmd = new SqlCommand(myquery, Exsql.con);
+            cmd.Parameters.Add(new SqlParameter("@YX_ModCMSName", System.Data.SqlDbType.VarChar, 100));
+            cmd.Parameters.Add(new SqlParameter("@YX_ModCMSSM", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters.Add(new SqlParameter("@YX_ModCMSCode", System.Data.SqlDbType.Text));
+            cmd.Parameters.Add(new SqlParameter("@ChannelType", System.Data.SqlDbType.SmallInt));
+            cmd.Parameters["@YX_ModCMSName"].Value = t1.Text;
+            cmd.Parameters["@YX_ModCMSSM"].Value = t3.Text;
+            cmd.Parameters["@YX_ModCMSCode"].Value = t4.Text;
             // "0" is the "no channel" item added after binding.
-            ds.Parameters["@ChannelType"].Value = DropDownList1.SelectedValue;
-            ds.ExecuteNonQuery();
+            cmd.Parameters["@ChannelType"].Value = DropDownList1.SelectedValue;
+            cmd.ExecuteNonQuery();
             // Returning to the list with ChannelID keeps it filtered to the chosen channel.
             if (DropDownList1.SelectedValue == "0")
             {

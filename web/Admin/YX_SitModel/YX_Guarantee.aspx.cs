@@ -422,13 +422,13 @@ public partial class Admin_YX_SitModel_YX_Guarantee : System.Web.UI.Page
     {      
         string[] strarr;
         int i;
-        string id_int = HttpContext.Current.Request.Form["YX_CH"];
-        if (id_int != "" && id_int!=null)
+        string ids = HttpContext.Current.Request.Form["YX_CH"];
+        if (ids != "" && ids!=null)
         {
             Exc_sql.Open();
         try
         {
-        strarr = id_int.Split(',');
+        strarr = ids.Split(',');
 
         if (DropD_type.SelectedValue == "0")   //入帐
         {

@@ -213,10 +213,10 @@ public partial class Admin_YX_SitModel_YX_Module : System.Web.UI.Page
     {
         Exsql.Open();
         string c1 = "select YX_ID,YX_ChannelName from YX_Channel";
-        SqlDataAdapter dapter1 = new SqlDataAdapter();
-        dapter1.SelectCommand = new SqlCommand(c1, Exsql.con);
+        SqlDataAdapter adapter1 = new SqlDataAdapter();
+        adapter1.SelectCommand = new SqlCommand(c1, Exsql.con);
         DataSet tempdrop = new DataSet();
-        dapter1.Fill(tempdrop, "drop");
+        adapter1.Fill(tempdrop, "drop");
         DropDownList2.DataSource = tempdrop;
         DropDownList2.DataTextField = "YX_ChannelName";
         DropDownList2.DataValueField = "YX_ID";

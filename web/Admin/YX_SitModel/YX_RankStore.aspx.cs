@@ -18,9 +18,9 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
     /// </summary>
     private string sql = "", falg = "", name = "", id = "", money = "", djstart = "", dj = "";
     private DrabeTra.YX_sql Exc_sql = new DrabeTra.YX_sql();
-    private int xuehao,num;
+    private int ordinal,num;
     private int daynum;
-    private double meony, meonys;
+    private double fee, balance;
     private DateTime date;
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -32,7 +32,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
         money = HttpContext.Current.Request["moneys"];
         // Convert.ToInt32 turns a missing xuehao or num into 0 but throws on non-numeric text, and
         // this runs on every request, postbacks included.
-        xuehao = Convert.ToInt32(HttpContext.Current.Request["xuehao"]);
+        ordinal = Convert.ToInt32(HttpContext.Current.Request["xuehao"]);
         num = Convert.ToInt32(HttpContext.Current.Request["num"]);
         if (!IsPostBack)
         {
@@ -63,7 +63,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                 // shows whatever the link carried.
                 Text_dls.Text = name.ToString();
                 Text_Jes.Text = money.ToString();
-                Text_sxs.Text = xuehao.ToString();
+                Text_sxs.Text = ordinal.ToString();
                 Text_nums.Text = num.ToString();
             }
             else if (falg == "check")
@@ -140,12 +140,12 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                         // The fee is the yx_money of the requested tier, compared against the
                         // owner's yx_money balance.
                         sql = "select yx_money from YX_Store where yx_id=" + dj + "";
-                        meony = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                        fee = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                         sql = "select yx_money from YX_UserInfo where yx_userid=" + id + "";
-                        meonys = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                        balance = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                         // Approval happens only when the balance covers the fee in full, so an
                         // equal balance is charged down to exactly zero.
-                        if (meonys >= meony)
+                        if (balance >= fee)
                         {
                             sql = "select yx_daytime from YX_Shop where YX_shopuserID=" + id + "";
                             // The term length comes from the shop's yx_daytime. For example, 30
@@ -155,7 +155,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                             // is reduced, and both use the same open connection.
                             sql = "update YX_Shop set yx_shopdjstart=0,yx_endtime='" + DateTime.Now.AddDays(daynum) + "' where YX_shopuserID=" + id + "";
                             Exc_sql.YX_ExecSql(sql);
-                            sql = "update YX_UserInfo set yx_money =yx_money-" + meony + " where yx_userid=" + id + "";
+                            sql = "update YX_UserInfo set yx_money =yx_money-" + fee + " where yx_userid=" + id + "";
                             Exc_sql.YX_ExecSql(sql);
                             DrabeTra.DrabeTra_fc.Show_Msg("审核成功", "?falg=check");
                         }
@@ -616,13 +616,13 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             // Parsing and reformatting the price keeps only a number in the statement. For
             // example, "12.50" becomes "12.5".
             money = Convert.ToDouble(YX_Je.Text.Trim()).ToString();
-            xuehao = Convert.ToInt32(Text_sx.Text.Trim());
+            ordinal = Convert.ToInt32(Text_sx.Text.Trim());
             num = Convert.ToInt32(Text_num.Text.Trim());
             // YX_Ordinal must be unique across tiers, so a priority already in use is refused.
-            sql = "select count(0) from YX_Store where YX_Ordinal=" + xuehao + "";
+            sql = "select count(0) from YX_Store where YX_Ordinal=" + ordinal + "";
             if (Exc_sql.YX_Execint(sql) == 0)
             {
-                sql = "insert into YX_Store(yx_name,yx_money,YX_Ordinal,YX_Num)values('" + name + "'," + money + "," + xuehao + "," + num + ")";
+                sql = "insert into YX_Store(yx_name,yx_money,YX_Ordinal,YX_Num)values('" + name + "'," + money + "," + ordinal + "," + num + ")";
                 Exc_sql.YX_ExecSql(sql);
                 DrabeTra.DrabeTra_fc.Show_Msg("添加成功");
             }
@@ -647,24 +647,24 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             }
             name = ClearInputString(Text_dls.Text.Trim(), Text_dls.Text.Trim().Length);
             money = Convert.ToDouble(Text_Jes.Text.Trim()).ToString();
-            xuehao = Convert.ToInt32(Text_sxs.Text.Trim());
+            ordinal = Convert.ToInt32(Text_sxs.Text.Trim());
             num = Convert.ToInt32(Text_nums.Text.Trim());
             sql = "select YX_Ordinal from YX_Store where yx_id=" + id + "";
             // When the priority is unchanged the row is updated directly, without the uniqueness
             // check, which would find the row itself.
-            if (Exc_sql.YX_Execint(sql) == xuehao)
+            if (Exc_sql.YX_Execint(sql) == ordinal)
             {
-                sql = "update YX_Store set yx_name='" + name + "',yx_money=" + money + ",YX_Ordinal=" + xuehao + ",YX_Num=" + num + " where yx_id=" + id + "";
+                sql = "update YX_Store set yx_name='" + name + "',yx_money=" + money + ",YX_Ordinal=" + ordinal + ",YX_Num=" + num + " where yx_id=" + id + "";
                 Exc_sql.YX_ExecSql(sql);
                 DrabeTra.DrabeTra_fc.Show_Msg("修改成功");
             }
             else
             {
                 // A new priority is accepted only if no other tier holds it.
-                sql = "select count(0) from YX_Store where YX_Ordinal=" + xuehao + "";
+                sql = "select count(0) from YX_Store where YX_Ordinal=" + ordinal + "";
                 if (Exc_sql.YX_Execint(sql) == 0)
                 {
-                    sql = "update YX_Store set yx_name='" + name + "',yx_money=" + money + ",YX_Ordinal=" + xuehao + ",YX_Num=" + num + " where yx_id=" + id + "";
+                    sql = "update YX_Store set yx_name='" + name + "',yx_money=" + money + ",YX_Ordinal=" + ordinal + ",YX_Num=" + num + " where yx_id=" + id + "";
                     Exc_sql.YX_ExecSql(sql);
                     DrabeTra.DrabeTra_fc.Show_Msg("修改成功");
                 }
@@ -686,8 +686,8 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             Exc_sql.Open();
             // yx_id arrives as a comma-separated list from the checked rows and is validated as a
             // whole before the delete.
-            string n = System.Web.HttpContext.Current.Request.Form["yx_id"];
-            if (!IsNumberList(n))
+            string ids = System.Web.HttpContext.Current.Request.Form["yx_id"];
+            if (!IsNumberList(ids))
             {
                 DrabeTra.DrabeTra_fc.Show_Msg("操作失败");
                 return;
@@ -695,7 +695,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
             // As in the single delete, the default tier 0 and a tier still used by a shop are kept.
             SqlCommand cmd = new SqlCommand("select count(0) from YX_Shop where YX_Shopdj=@dj", Exc_sql.con);
             cmd.Parameters.Add("@dj", SqlDbType.Int);
-            foreach (string part in n.Split(','))
+            foreach (string part in ids.Split(','))
             {
                 cmd.Parameters["@dj"].Value = Convert.ToInt32(part);
                 if (Convert.ToInt32(part) == 0)
@@ -709,7 +709,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                     return;
                 }
             }
-            sql = "delete from YX_Store where yx_id in(" + n + ")";
+            sql = "delete from YX_Store where yx_id in(" + ids + ")";
             Exc_sql.YX_ExecSql(sql);
             DrabeTra.DrabeTra_fc.Show_Msg("操作成功", "?");
         }
@@ -721,15 +721,15 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
     protected void But_check_Click(object sender, EventArgs e)
     {
         // YX_CH holds the checked shop ids, and nothing runs when none are checked.
-        string n = System.Web.HttpContext.Current.Request.Form["YX_CH"];
-        if (n != "" && n != null)
+        string ids = System.Web.HttpContext.Current.Request.Form["YX_CH"];
+        if (ids != "" && ids != null)
         {
-            if (!IsNumberList(n))
+            if (!IsNumberList(ids))
             {
                 DrabeTra.DrabeTra_fc.Show_Msg("操作失败");
                 return;
             }
-            string[] sArray = n.Split(',');
+            string[] sArray = ids.Split(',');
             // Batch mode 0 approves pending shops, charging each owner the same way as the single
             // start action.
             if (DropD_type.SelectedValue == "0")
@@ -750,18 +750,18 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                             // iteration charges its own owner.
                             id = Exc_sql.YX_GetObj(sql).ToString();
                             sql = "select yx_money from YX_Store where yx_id=" + dj + "";
-                            meony = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                            fee = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                             sql = "select yx_money from YX_UserInfo where yx_userid=" + id + "";
-                            meonys = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                            balance = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                             // An owner who cannot pay is skipped silently, and the batch still
                             // reports completion.
-                            if (meonys >= meony)
+                            if (balance >= fee)
                             {
                                 sql = "select yx_daytime from YX_Shop where YX_shopuserID=" + id + "";
                                 daynum = Exc_sql.YX_Execint(sql);
                                 sql = "update YX_Shop set yx_shopdjstart=0,yx_endtime='" + DateTime.Now.AddDays(daynum) + "' where YX_shopuserID=" + id + "";
                                 Exc_sql.YX_ExecSql(sql);
-                                sql = "update YX_UserInfo set yx_money =yx_money-" + meony + " where yx_userid=" + id + "";
+                                sql = "update YX_UserInfo set yx_money =yx_money-" + fee + " where yx_userid=" + id + "";
                                 Exc_sql.YX_ExecSql(sql);
                             }
                         }
@@ -791,10 +791,10 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                             sql = "select YX_SHOPUserID from YX_Shop where yx_shopid=" + sArray[i] + "";
                             id = Exc_sql.YX_GetObj(sql).ToString();
                             sql = "select yx_money from YX_Store where yx_id=" + dj + "";
-                            meony = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                            fee = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                             sql = "select yx_money from YX_UserInfo where yx_userid=" + id + "";
-                            meonys = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
-                            if (meonys >= meony)
+                            balance = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                            if (balance >= fee)
                             {
                                 sql = "select yx_daytime from YX_Shop where YX_shopuserID=" + id + "";
                                 daynum = Exc_sql.YX_Execint(sql);
@@ -804,7 +804,7 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                                 sql = "update YX_Shop set yx_endtime='" + DateTime.Now.AddDays(daynum) + "' where YX_shopuserID=" + id + "";
                                 Exc_sql.YX_ExecSql(sql);
 
-                                sql = "update YX_UserInfo set yx_money =yx_money-" + meony + " where yx_userid=" + id + "";
+                                sql = "update YX_UserInfo set yx_money =yx_money-" + fee + " where yx_userid=" + id + "";
                                 Exc_sql.YX_ExecSql(sql);
                             }
                         }
@@ -847,16 +847,16 @@ public partial class Admin_YX_SitModel_YX_RankStore : System.Web.UI.Page
                                 id = Exc_sql.YX_GetObj(sql).ToString();
 
                                 sql = "select yx_money from YX_Store where yx_id=" + dj + "";
-                                meony = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                                fee = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
                                 sql = "select yx_money from YX_UserInfo where yx_userid=" + id + "";
-                                meonys = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
-                                if (meonys >= meony)
+                                balance = Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
+                                if (balance >= fee)
                                 {
                                     sql = "select yx_daytime from YX_Shop where YX_shopuserID=" + id + "";
                                     daynum = Exc_sql.YX_Execint(sql);
                                     sql = "update YX_Shop set yx_endtime='" + DateTime.Now.AddDays(daynum) + "' where YX_shopuserID=" + id + "";
                                     Exc_sql.YX_ExecSql(sql);
-                                    sql = "update YX_UserInfo set yx_money =yx_money-" + meony + " where yx_userid=" + id + "";
+                                    sql = "update YX_UserInfo set yx_money =yx_money-" + fee + " where yx_userid=" + id + "";
                                     Exc_sql.YX_ExecSql(sql);
                                 }
                             }

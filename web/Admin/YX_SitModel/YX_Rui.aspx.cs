@@ -73,7 +73,7 @@ private int id;
 						try
 						{
 							Exc_sql.Open();
-							string YX_flag;
+							string orderid;
 
 							// The order number joins year, month, day, hour, minute, second and
 							// millisecond of one moment, each padded to its full width. For example
@@ -87,7 +87,7 @@ private int id;
 							arrtim[4] = now.TimeOfDay.Minutes.ToString("00");
 							arrtim[5] = now.TimeOfDay.Seconds.ToString("00");
 							arrtim[6] = now.TimeOfDay.Milliseconds.ToString("000");
-							YX_flag = string.Concat(arrtim);
+							orderid = string.Concat(arrtim);
 							double yx_rmb;
 							sql = "select yx_money from yx_rui where yx_id="+id+"";
 							yx_rmb = System.Convert.ToDouble(Exc_sql.YX_GetObj(sql).ToString());
@@ -101,7 +101,7 @@ private int id;
 							// The new order number and net amount are saved before the payment
 							// link opens, so the order row holds the same values that the link
 							// sends.
-							sql = "update yx_rui set yx_orderid='"+YX_flag+"',yx_rui="+yx_rmb.ToString("0.00")+" where yx_id="+id+"";
+							sql = "update yx_rui set yx_orderid='"+orderid+"',yx_rui="+yx_rmb.ToString("0.00")+" where yx_id="+id+"";
 							Exc_sql.YX_ExecSql(sql);
 							//更新定单信息表。
 							sql = "select yx_hankuser,yx_hankxx from YX_Onlinepayment where yx_id=2";	
@@ -115,7 +115,7 @@ private int id;
 							string urlstr;
 							// The amount is sent with two decimals in CNY, and falg=rui marks the
 							// payment as a recharge for the receive page.
-							urlstr = "" + db.System_Http() + "payonline/chinabank/Send.aspx?v_mid=" + partner + "&v_oid=" + YX_flag + "&v_amount=" + yx_rmb.ToString("0.00") + "&v_moneytype=CNY&v_url=" + db.System_Http() + "payonline/chinabank/Receive.asp&v_md5info=" + v_md5info + "&falg=rui&userid=" + System.Web.HttpUtility.UrlEncode(System.Web.HttpContext.Current.Request["userid"]) + "";
+							urlstr = "" + db.System_Http() + "payonline/chinabank/Send.aspx?v_mid=" + partner + "&v_oid=" + orderid + "&v_amount=" + yx_rmb.ToString("0.00") + "&v_moneytype=CNY&v_url=" + db.System_Http() + "payonline/chinabank/Receive.asp&v_md5info=" + v_md5info + "&falg=rui&userid=" + System.Web.HttpUtility.UrlEncode(System.Web.HttpContext.Current.Request["userid"]) + "";
 							// The URL is escaped for JavaScript so that quotes in userid or the
 							// settings cannot close the script string.
 							Response.Write("<script language=javascript>window.open('"+System.Web.HttpUtility.JavaScriptStringEncode(urlstr)+"','_blank');</script>");

@@ -417,22 +417,22 @@ public partial class Admin_YX_SitModel_YX_ShopHtml : System.Web.UI.Page
             //----获取店铺---
             ChangeHope.ChangHope_DB CHsys = new ChangeHope.ChangHope_DB();
             string sqlShop = "select yx_shopdj,yx_guastart from YX_Shop where yx_shopuserid=" + userid + "";
-            int sqldj = 0;
-            int sqlIco = 0;
+            int guastart = 0;
+            int shopdj = 0;
             string strStore = "";
             SqlDataReader drShop = exsql.Re_dr(sqlShop);
             try
             {
                 if (drShop.Read())
                 {
-                    sqldj = Convert.ToInt32(drShop["yx_guastart"].ToString());
-                    sqlIco = Convert.ToInt32(drShop["yx_shopdj"].ToString());
+                    guastart = Convert.ToInt32(drShop["yx_guastart"].ToString());
+                    shopdj = Convert.ToInt32(drShop["yx_shopdj"].ToString());
                 }
             }
             finally { drShop.Close(); }
-            string sqlStore = exsql.YX_GetObj("select YX_Name from YX_Store where yx_id=" + sqlIco + "").ToString();
+            string sqlStore = exsql.YX_GetObj("select YX_Name from YX_Store where yx_id=" + shopdj + "").ToString();
             strStore = "<font color=#FA7400>" + sqlStore + "</font>";
-            if (sqldj == 1)
+            if (guastart == 1)
             {
                 strStore = strStore + "&nbsp;&nbsp;<a href='/Html/4216101902383.htm'><img alt=消费者保障计划 src='" + CHsys.System_Http() + "images/prepay_card_003.gif' align=absMiddle></a>";
             }

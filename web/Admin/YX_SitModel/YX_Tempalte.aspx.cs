@@ -81,9 +81,9 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             else if (DropDownList1.SelectedValue == "2")
             {
                 string A1 = "select max(YX_Template_SelectedFlag) from YX_Template where YX_ID in (" + Iid + ")";
-                int selectFalag = Exsql.YX_Execint(A1);
+                int selectFlag = Exsql.YX_Execint(A1);
                 // If any checked set is the current one, the request ends and nothing is deleted.
-                if (selectFalag == 1)
+                if (selectFlag == 1)
                 {
                     DrabeTra.DrabeTra_fc.Show_Msg("选中状态的模板不能删除！");
                     Response.End();
@@ -187,15 +187,15 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
             // The selection flag is left out, so the new set gets whatever the column defaults to.
             // Marking a set active is done from the list.
             string c1 = "insert into YX_Template (YX_Template_Name,YX_Template_Dir,YX_Template_Desc) values (@YX_Template_Name,@YX_Template_Dir,@YX_Template_Desc)";
-            SqlCommand dms1 = new SqlCommand(c1, Exsql.con);
+            SqlCommand cmd = new SqlCommand(c1, Exsql.con);
             // Each field is sent as varchar(50).
-            dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
-            dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
-            dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
-            dms1.Parameters[0].Value = t1.Text;
-            dms1.Parameters[1].Value = t2.Text;
-            dms1.Parameters[2].Value = t3.Text;
-            dms1.ExecuteNonQuery();
+            cmd.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
+            cmd.Parameters[0].Value = t1.Text;
+            cmd.Parameters[1].Value = t2.Text;
+            cmd.Parameters[2].Value = t3.Text;
+            cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -210,14 +210,14 @@ public partial class Admin_YX_SitModel_YX_Tempalte : System.Web.UI.Page
         Exsql.Open();
         // Updates the row whose ID came in as YX_FX, the same one the Edit view loaded.
         string c1 = "update YX_Template set YX_Template_Name=@YX_Template_Name,YX_Template_Dir=@YX_Template_Dir,YX_Template_Desc=@YX_Template_Desc where YX_ID=" + Convert.ToInt16(Request["YX_FX"]) + "";
-        SqlCommand dms1 = new SqlCommand(c1, Exsql.con);
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
-        dms1.Parameters[0].Value = et1.Text;
-        dms1.Parameters[1].Value = et2.Text;
-        dms1.Parameters[2].Value = et3.Text;
-        dms1.ExecuteNonQuery();
+        SqlCommand cmd = new SqlCommand(c1, Exsql.con);
+        cmd.Parameters.Add(new SqlParameter("@YX_Template_Name", System.Data.SqlDbType.VarChar, 50));
+        cmd.Parameters.Add(new SqlParameter("@YX_Template_Dir", System.Data.SqlDbType.VarChar, 50));
+        cmd.Parameters.Add(new SqlParameter("@YX_Template_Desc", System.Data.SqlDbType.VarChar, 50));
+        cmd.Parameters[0].Value = et1.Text;
+        cmd.Parameters[1].Value = et2.Text;
+        cmd.Parameters[2].Value = et3.Text;
+        cmd.ExecuteNonQuery();
         Exsql.Close();
         Response.Write("<script language=javascript>window.top.left.location.reload();</script>");
         DrabeTra.DrabeTra_fc.Show_Msg("操作成功！", "YX_Tempalte.aspx?Flag=Admin");
