@@ -62,7 +62,7 @@ protected global::System.Web.UI.HtmlControls.HtmlForm form1;
 			keyword = HttpUtility.UrlDecode(Request["keyword"] ?? "");
 			searchtype = Request["searchtype"];
 			//判断关键字为空时不需要执行sql
-			if (!(keyword == ""))
+			if (keyword != "")
 			{
 				switch (searchtype)
 				{
